@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// One persistent instance per run, kept only on the streaming box build.

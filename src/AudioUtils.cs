@@ -55,9 +55,7 @@ public class AudioUtils {
             audioSource.volume = volume;
             audioSource.rolloffMode = AudioRolloffMode.Linear;
             audioSource.Play();
-            // The lifetime ignores pitch: at pitch 0.5 the object is destroyed halfway through the
-            // sound.
-            Object.Destroy(gameObject, soundClip.length * 1);
+            Object.Destroy(gameObject, soundClip.length / Mathf.Abs(pitch));
         }
     }
 

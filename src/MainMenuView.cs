@@ -452,6 +452,7 @@ public partial class MainMenuView : MonoBehaviour, OuyaSDK.IGetProductsListener,
 		}
 		Debug.Log("just 5%%%%%%%%%%%!!!!!!!!!!!!! senderName = " + buttonName+ "index = " + index);
 	
+		PurchaseAndroid.getInstance().purchase(index, name, new callFun(this.purchaseSuccess), new callFun(this.purchaseSuccess), new callFun(this.purchaseFailed));
 	
 	}
 

@@ -21,7 +21,7 @@ public class MusicManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Interpolates from the starting pitch to targetPitch as timer drops from fadeTime to 0; a
-	/// fadeTime of 0 skips the loop and leaves pitch unchanged.
+	/// fadeTime of 0 sets targetPitch at once.
 	/// </summary>
 	private IEnumerator FadePitchCR(float targetPitch, float fadeTime){
 		float currentPitch = gamePlayAudioSource.pitch;
@@ -30,10 +30,9 @@ public class MusicManager : MonoBehaviour {
 		while(timer > 0){
 			gamePlayAudioSource.pitch = Mathf.Lerp(targetPitch, currentPitch, timer / fadeTime);
 			timer -= Time.deltaTime;
-			// The last frame sets a value slightly short of targetPitch, which is never set
-			// exactly.
 			yield return null;
 		}
+		gamePlayAudioSource.pitch = targetPitch;
 	}
 
 	public void StopMusic()

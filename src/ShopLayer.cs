@@ -534,7 +534,7 @@ public class ShopLayer : MonoBehaviour
 
 	private void OnEnable()
 	{
-		int simCardType = PurchaseAndroid.getInstance().getSimCardType();
+		PurchaseAndroid.getInstance().getSimCardType();
 		this.InitObjectTip();
 		this.SetGiftBuyButtonState();
 		this.SetBYButtonState();

@@ -1503,7 +1503,7 @@ public class SinglePlayer : BaseGameMode
 
                 bool mCanUnlock = muffinsGathered == DifficultyManager.MuffinsRequierdToUnlockLevel(unlockedLevel);
 
-                tanchuangCode code = PurchaseAndroid.getInstance().getTanChuangState();
+                PurchaseAndroid.getInstance().getTanChuangState();
                 bool isShowMe = PurchaseAndroid.m_showVipState;
 
                 if (unlockedLevel == 4 && !unlockAll && mCanUnlock && isShowMe)
@@ -1524,7 +1524,7 @@ public class SinglePlayer : BaseGameMode
             // When no unlock fires, the same exact-count check against level 4 can still open the
             // unlock screen.
             bool isCanUnlockSong  = muffinsGathered == DifficultyManager.MuffinsRequierdToUnlockLevel(unlockedLevel);
-            tanchuangCode code = PurchaseAndroid.getInstance().getTanChuangState();
+            PurchaseAndroid.getInstance().getTanChuangState();
             bool isShowMe = PurchaseAndroid.m_showVipState;
 
             if (unlockedLevel == 4 && !unlockAll && isCanUnlockSong && isShowMe)
@@ -1629,7 +1629,7 @@ public class SinglePlayer : BaseGameMode
 		
 		OnPopUpHideOnClickClicked(null, null);
 		int unlockedLevel = gc.LEVEL_ACTUALLY_LOADED + 1;
-		tanchuangCode concode = PurchaseAndroid.getInstance().getTanChuangState();
+		PurchaseAndroid.getInstance().getTanChuangState();
 		bool isshowme = PurchaseAndroid.m_showVipState;
         if (unlockedLevel == 4 && isshowme && !unlockAll)
         {

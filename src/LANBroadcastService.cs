@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LANBroadcastService : MonoBehaviour
+{
+	public bool broadcasting;
+
+	public void StopBroadCasting()
+	{
+		this.broadcasting = false;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RageProgressBar : MonoBehaviour
+{
+	public float progress;
+
+	public void UpdateProgressBar(float value)
+	{
+		this.progress = value;
+	}
+}

@@ -1,0 +1,1 @@
+public delegate void callFun(string index);

@@ -1,0 +1,28 @@
+// Stand-in for the game's flying enemy (pool 2): tells the Handler when it takes off; its update loop counts frames.
+using System.Collections;
+using UnityEngine;
+
+public class EnemyFlying : EnemyModel
+{
+	public int flightUpdates;
+
+	public override int EnemyType()
+	{
+		return 2;
+	}
+
+	public override void Activate(Vector3 position, int movementDirection)
+	{
+		base.Activate(position, movementDirection);
+		GamePlayController.Handler.OnFlyEnabled(this);
+	}
+
+	public IEnumerator UpdateCR()
+	{
+		while (this.gameObject.activeInHierarchy)
+		{
+			this.flightUpdates++;
+			yield return null;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the game's Santa gift (Christmas level): the player touching it reaches the Handler; keeps carrier and visibility.
+using UnityEngine;
+
+public class SantaGiftScript : MonoBehaviour
+{
+	public PlayerController Carrier;
+	public bool Invisible;
+
+	private void OnTriggerEnter(Collider other)
+	{
+		PlayerController pc = other.GetComponent<PlayerController>();
+		if (pc != null && this.Carrier == null)
+		{
+			GamePlayController.Handler.OnPlayerTouchedGift(pc, this);
+		}
+	}
+
+	public void SetCarrier(PlayerController pc)
+	{
+		this.Carrier = pc;
+	}
+
+	public void MakeInvisible(bool invisible)
+	{
+		this.Invisible = invisible;
+	}
+}

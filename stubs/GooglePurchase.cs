@@ -1,0 +1,5 @@
+// Stand-in for the Google Play billing plugin's purchase record.
+public class GooglePurchase
+{
+	public string productId;
+}

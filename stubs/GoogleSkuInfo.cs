@@ -1,0 +1,4 @@
+// Stand-in for the Google Play billing plugin's product record.
+public class GoogleSkuInfo
+{
+}

@@ -1,0 +1,4 @@
+// Stand-in for the iOS StoreKit plugin's product record.
+public class StoreKitProduct
+{
+}

@@ -1,0 +1,37 @@
+using com.csharp.message;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a reset engine, this build's flags and the scene builders the host registers.
+/// </summary>
+public abstract class EngineTest
+{
+	protected EngineTest()
+	{
+		EngineLoop.Reset();
+		MUtils.Reset();
+		GConst.ChineseOnlyBuild = true;
+		GConst.OuyaBuild = GConst.UseAmazonIAP = GConst.ChinaMobile = GConst.UseChineseLmMob = false;
+		GConst.AmazonStreamingBox = GConst.DemoModeLevels = GConst.DemoModeCharacters = false;
+		GeneralPurposeVariables.skipToLevelSelectMenuInMainMenu = GeneralPurposeVariables.skipToPrestigeModeSelectInMainMenu = false;
+		PurchaseAndroid.m_showVipState = PurchaseAndroid.gIsThirdPay = PurchaseAndroid.gLoginSuccess = false;
+		PurchaseAndroid.m_onLineState = true;
+		PurchaseAndroid.m_simType = 0;
+		MusicManager.MusicOn = AudioUtils.SfxOn = VoiceManager.VfxOn = true;
+		Program.RegisterScenes();
+	}
+
+	protected static string Run(string line)
+	{
+		return Commands.Run(line);
+	}
+
+	protected static void Load(string scene)
+	{
+		EngineLoop.LoadScene(scene);
+		EngineLoop.Step();
+	}
+}
