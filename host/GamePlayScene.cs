@@ -106,7 +106,7 @@ public static class GamePlayScene
 			gc.PlayerTeleportPoint.transform.position = new Vector3(0f, 6f, 0f);
 			gc.DoorAnimation = Make("ChimneyDoor", null).AddComponent<Animation>();
 			gc.DoorAnimation.gameObject.AddComponent<AudioSource>();
-			gc.SoundDoorSlam = AudioClip.Create("DoorSlam", 4410, 1, 44100, false);
+			gc.SoundDoorSlam = AudioClip.Create("DoorSlam", 44100, 1, 44100, false);
 			gc.SantaIsComingAnime = Make("SantaIsComing", null, false).AddComponent<Animation>();
 			gc.SoundSantaIsComing = AudioClip.Create("SantaIsComing", 4410, 1, 44100, false);
 			gc.lights = Make("ChristmasLights", null);

@@ -44,8 +44,8 @@ public abstract class BaseGameMode : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts a new run: menus closed, counters cleared, muffins cleared, chimney open, players
-	/// placed, enemies spawning.
+	/// Starts a new run: menus closed, perk button back, counters cleared, muffins cleared, chimney
+	/// open, players placed, enemies spawning.
 	/// </summary>
 	protected virtual void RestartLevel()
 	{
@@ -62,6 +62,7 @@ public abstract class BaseGameMode : MonoBehaviour
 		this.gc.pauseMenuController.mainCameraGrayscaleEffect.enabled = false;
 		this.gc.currCamera.EnterPauseMenu(false);
 		this.gc.ShowGamePlayGUI(true);
+		this.gc.inputController.SetPerkButtonActive(true);
 		this.ShowGUI();
 		this.UpdateInGameMuffinCount();
 		this.gc.musicManager.StartMusic();
