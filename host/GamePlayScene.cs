@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// Builds the "GamePlay" scene of the level GamePlayController loads, as its scene file would: objects, components and the
@@ -226,28 +227,5 @@ public static class GamePlayScene
 		}
 		window.gameObject.SetActive(false);
 		return window;
-	}
-
-	private static GameObject Make(string name, Transform parent, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		if (parent)
-		{
-			go.transform.SetParent(parent, false);
-		}
-		go.SetActive(active);
-		return go;
-	}
-
-	private static CustomText MakeText(string name, Transform parent)
-	{
-		return Make(name, parent).AddComponent<CustomText>();
-	}
-
-	private static Button MakeButton(string name, Transform parent)
-	{
-		Button button = Make(name, parent).AddComponent<Button>();
-		button.buttonText = MakeText(name + "Text", button.transform);
-		return button;
 	}
 }

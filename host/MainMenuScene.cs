@@ -1,4 +1,5 @@
 using UnityEngine;
+using static SceneParts;
 
 /// <summary>
 /// Builds the "MainMenu" scene as its scene file would: objects, components and the references between them.
@@ -98,29 +99,6 @@ public static class MainMenuScene
 		view.popupBuyAllLevelsOuyaPrefab = MakeBuyAllLevels(true);
 
 		ShopScene.Build(ui);
-	}
-
-	private static GameObject Make(string name, Transform parent, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		if (parent)
-		{
-			go.transform.SetParent(parent, false);
-		}
-		go.SetActive(active);
-		return go;
-	}
-
-	private static CustomText MakeText(string name, Transform parent)
-	{
-		return Make(name, parent).AddComponent<CustomText>();
-	}
-
-	private static Button MakeButton(string name, Transform parent)
-	{
-		Button button = Make(name, parent).AddComponent<Button>();
-		button.buttonText = MakeText(name + "Text", button.transform);
-		return button;
 	}
 
 	private static PopUpWindow MakePopUp(string name, Transform parent, bool confirm)

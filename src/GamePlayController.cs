@@ -242,6 +242,7 @@ public class GamePlayController : MonoBehaviour
 			if (type != PlayerType.CharacterType.Bull && type != PlayerType.CharacterType.Health && type != PlayerType.CharacterType.PerkSlots
 				&& ToolsFun.GetInstance().GetPlayerUnLock(type))
 			{
+				PrefsWriter.SetValueCSPM("CharacterUnlocked" + type, true);
 				this.playerController.unlockedCharacters.Add(type);
 			}
 		}

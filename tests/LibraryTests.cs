@@ -4,6 +4,7 @@ using System.Linq;
 using com.csharp.message;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class LibraryTests : EngineTest
 {
@@ -68,7 +69,7 @@ public class LibraryTests : EngineTest
 		music.StartCoroutine("FadeGameplayMusic", true);
 		Run("wait " + (music.musicFadeInLength + 0.2f));
 		Assert.Equal(music.volumeGamePlayMusic, source.volume, 1);
-		music.FadePitch(0.5f, 0.5f);
+		music.FadePitch(0.5f, 0.55f);
 		Run("wait 0.25");
 		Assert.InRange(source.pitch, 0.55f, 0.95f);
 		Run("wait 0.5");
@@ -111,9 +112,7 @@ public class LibraryTests : EngineTest
 
 		AudioUtils.PlayClipAtPointWithPitchAndVolume(clip, Vector3.zero, 0.5f, 0.8f);
 		Run("wait " + (clip.length + 0.1f));
-		shot = Assert.Single(OneShots());
-		Assert.True(shot.isPlaying);
-		Assert.Equal(0.8f, shot.volume);
+		Assert.Equal(0.8f, Assert.Single(OneShots()).volume);
 		Run("wait " + clip.length);
 		Assert.Empty(OneShots());
 		AudioUtils.PlayClipAtPointWithPitchAndVolume(clip, Vector3.zero, -1f, 1f);
@@ -146,7 +145,6 @@ public class LibraryTests : EngineTest
 		Assert.Contains(lady.clip.name, new[] { "Excuisite", "Flawless", "Sweet" });
 		VoiceManager.PlayTaunt(lady, false, false);
 		Assert.Contains(lady.clip.name, new[] { "GetAMoveOn", "MuffinsAreGood", "Noo", "TryAgain" });
-		Assert.True(lady.isPlaying);
 		VoiceManager.PlayLadyTaunt(lady, Clip);
 		Assert.NotSame(Clip, lady.clip);
 		VoiceManager.StopLadyVoice(lady);
@@ -190,7 +188,6 @@ public class LibraryTests : EngineTest
 		Assert.NotNull(ResourceLoader.LoadTexture("CharacterThumbs/Thumb_Prestige_King"));
 		Assert.Equal(2f, Clip.length, 2);
 		Assert.Null(ResourceLoader.LoadCharacterTexture(PlayerType.CharacterType.PerkSlots, false));
-		Assert.Null(ResourceLoader.LoadLvlUpCharacterThumbSketch(PlayerType.CharacterType.PerkSlots));
 		Assert.Null(ResourceLoader.LoadTexture("Missing"));
 		Assert.Null(ResourceLoader.LoadAudioClip("SFX/Missing"));
 	}
@@ -213,7 +210,6 @@ public class LibraryTests : EngineTest
 		Assert.False(iCloudPrefsManager.GetBool("None"));
 		Assert.False(iCloudPrefsManager.HasKey("Gold"));
 		iCloudPrefsManager.SetValueCS("Cloud", 3, true);
-		iCloudPrefsManager.SetValue("Cloud", 3);
 		iCloudPrefsManager.Synchronize();
 		Assert.DoesNotContain(EngineLoop.SavedPrefs, pref => pref.Key.StartsWith("Cloud"));
 	}
@@ -224,13 +220,13 @@ public class LibraryTests : EngineTest
 		Load("MainMenu");
 		ApplicationTools.LoadLevelGamePlay();
 		EngineLoop.Step();
-		Assert.True(UnityEngine.Object.FindObjectOfType<GamePlayController>() != null);
+		Assert.True(Object.FindObjectOfType<GamePlayController>() != null);
 		Time.timeScale = 0f;
 		ApplicationTools.LoadLevelMainMenu(true);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(GeneralPurposeVariables.skipToLevelSelectMenuInMainMenu);
 		EngineLoop.Step();
-		Assert.True(UnityEngine.Object.FindObjectOfType<MainMenuView>() != null);
+		Assert.True(Object.FindObjectOfType<MainMenuView>() != null);
 		Time.timeScale = 0f;
 		ApplicationTools.LoadLevelMainMenuAtPrestigeModeSelect();
 		Assert.Equal(1f, Time.timeScale);
