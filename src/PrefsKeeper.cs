@@ -9,10 +9,6 @@ public class PrefsKeeper
 		{
 			return PrefsWriter.GetValueCS("noob at device", true);
 		}
-		set
-		{
-			PrefsWriter.SetValueCS("noob at device", value);
-		}
 	}
 
 	/// <summary>
@@ -74,10 +70,6 @@ public class PrefsKeeper
 		get
 		{
 			return PrefsWriter.GetValueCS("PlayerMode", 0);
-		}
-		set
-		{
-			PrefsWriter.SetValueCS("PlayerMode", value);
 		}
 	}
 
