@@ -1,3 +1,4 @@
+using System.Linq;
 using com.csharp.message;
 using UnityEngine;
 using Xunit;
@@ -33,5 +34,31 @@ public abstract class EngineTest
 	{
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Step();
+	}
+
+	protected static int Points
+	{
+		get { return PrefsWriter.GetValueCS("L.U.P.", 0); }
+	}
+
+	protected static GameObject Obj(string name)
+	{
+		return EngineLoop.SceneObjects.FirstOrDefault(go => go.name == name);
+	}
+
+	protected static bool Active(string name)
+	{
+		GameObject go = Obj(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	protected static string Text(string name)
+	{
+		return Obj(name).GetComponent<CustomText>().text;
+	}
+
+	protected static string T(string key)
+	{
+		return Language.Instance.GetText(key);
 	}
 }

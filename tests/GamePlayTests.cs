@@ -20,27 +20,6 @@ public class GamePlayTests : EngineTest
 		get { return Pc.CurrentPlayerCharacterType; }
 	}
 
-	private static GameObject Obj(string name)
-	{
-		return EngineLoop.SceneObjects.FirstOrDefault(go => go.name == name);
-	}
-
-	private static bool Active(string name)
-	{
-		GameObject go = Obj(name);
-		return go != null && go.activeInHierarchy;
-	}
-
-	private static string Text(string name)
-	{
-		return Obj(name).GetComponent<CustomText>().text;
-	}
-
-	private static string T(string key)
-	{
-		return Language.Instance.GetText(key);
-	}
-
 	private static int SavedCSPM(string key)
 	{
 		return PrefsWriter.GetValueCSPM(key, 0);

@@ -8,11 +8,6 @@ using Object = UnityEngine.Object;
 
 public class LibraryTests : EngineTest
 {
-	private static GameObject Obj(string name)
-	{
-		return EngineLoop.SceneObjects.First(go => go.name == name);
-	}
-
 	private static Texture MainTexture(string name)
 	{
 		return Obj(name).GetComponent<Renderer>().material.GetTexture("_MainTex");

@@ -8,31 +8,6 @@ using Xunit;
 
 public class MainMenuTests : EngineTest
 {
-	private static GameObject Obj(string name)
-	{
-		return EngineLoop.SceneObjects.First(go => go.name == name);
-	}
-
-	private static bool Active(string name)
-	{
-		return Obj(name).activeInHierarchy;
-	}
-
-	private static string Text(string name)
-	{
-		return Obj(name).GetComponent<CustomText>().text;
-	}
-
-	private static string T(string key)
-	{
-		return Language.Instance.GetText(key);
-	}
-
-	private static int Points
-	{
-		get { return PrefsWriter.GetValueCS("L.U.P.", 0); }
-	}
-
 	private static void LoadMenu(int points = 0, bool levelSelect = false)
 	{
 		PrefsWriter.SetValueCS("noob at device", false);

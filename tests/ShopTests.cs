@@ -11,21 +11,6 @@ public class ShopTests : EngineTest
 		get { return ToolsFun.GetInstance(); }
 	}
 
-	private static int Points
-	{
-		get { return PrefsWriter.GetValueCS("L.U.P.", 0); }
-	}
-
-	private static GameObject Obj(string name)
-	{
-		return EngineLoop.SceneObjects.First(go => go.name == name);
-	}
-
-	private static bool Shown(string name)
-	{
-		return Obj(name).activeInHierarchy;
-	}
-
 	private static Sprite TabSprite(string name)
 	{
 		return Obj(name).GetComponent<Image>().overrideSprite;
@@ -46,9 +31,9 @@ public class ShopTests : EngineTest
 
 	private static void AssertTip(bool success)
 	{
-		Assert.True(Shown("PayTip"));
-		Assert.Equal(success, Shown("PaySuccess"));
-		Assert.Equal(!success, Shown("PayFailed"));
+		Assert.True(Active("PayTip"));
+		Assert.Equal(success, Active("PaySuccess"));
+		Assert.Equal(!success, Active("PayFailed"));
 	}
 
 	private static void AssertItems(int item0, int item1, int item2)
@@ -60,31 +45,31 @@ public class ShopTests : EngineTest
 	public void TabsShowOnePanelAndDarkenTheOthers()
 	{
 		OpenShop();
-		Assert.True(Shown("ChongzhiPanel"));
-		Assert.False(Shown("DaojuPanel") || Shown("LibaoPanel") || Shown("ThirdPayTip") || Shown("ThirdShowButton"));
+		Assert.True(Active("ChongzhiPanel"));
+		Assert.False(Active("DaojuPanel") || Active("LibaoPanel") || Active("ThirdPayTip") || Active("ThirdShowButton"));
 		Assert.Null(TabSprite("ChongzhiButton"));
 		Assert.Equal("daojudark", TabSprite("DaojuButton").name);
 		Assert.Equal("libaodark", TabSprite("LibaoButton").name);
 
 		Run("ShopLayer TabelButtonClick 1");
-		Assert.True(Shown("DaojuPanel"));
-		Assert.False(Shown("ChongzhiPanel") || Shown("LibaoPanel"));
+		Assert.True(Active("DaojuPanel"));
+		Assert.False(Active("ChongzhiPanel") || Active("LibaoPanel"));
 		Assert.Equal("chongzhidark", TabSprite("ChongzhiButton").name);
 		Assert.Null(TabSprite("DaojuButton"));
 
 		Tools.SetBuyState(0, 1);
 		PurchaseAndroid.gIsThirdPay = true;
 		Run("ShopLayer rightTouch");
-		Assert.True(Shown("LibaoPanel") && Shown("Libao0Bought") && Shown("ThirdPayTip") && Shown("ThirdShowButton"));
-		Assert.False(Shown("Libao0Price") || Obj("Libao0Button").GetComponent<Button>().enabled);
+		Assert.True(Active("LibaoPanel") && Active("Libao0Bought") && Active("ThirdPayTip") && Active("ThirdShowButton"));
+		Assert.False(Active("Libao0Price") || Obj("Libao0Button").GetComponent<Button>().enabled);
 		Run("ShopLayer rightTouch");
-		Assert.True(Shown("ChongzhiPanel"));
+		Assert.True(Active("ChongzhiPanel"));
 		Run("ShopLayer leftTouch");
-		Assert.True(Shown("LibaoPanel"));
+		Assert.True(Active("LibaoPanel"));
 		PurchaseAndroid.gIsThirdPay = false;
 		Run("ShopLayer leftTouch");
-		Assert.True(Shown("DaojuPanel"));
-		Assert.False(Shown("ThirdPayTip") || Shown("ThirdShowButton"));
+		Assert.True(Active("DaojuPanel"));
+		Assert.False(Active("ThirdPayTip") || Active("ThirdShowButton"));
 	}
 
 	[Fact]
@@ -101,14 +86,14 @@ public class ShopTests : EngineTest
 		Assert.Equal(15, Points);
 		Assert.Contains("PayEvent 2", MUtils.Calls);
 		Assert.Equal(0, Tools.GetThirdMoney());
-		Assert.True(Shown("FirstPayTip2"));
+		Assert.True(Active("FirstPayTip2"));
 
 		Pay("Success3", "buyPoint 1");
 		AssertTip(true);
 		Assert.Equal(27, Points);
 		Assert.Equal(6, Tools.GetThirdMoney());
 		Assert.Equal(1, Tools.GetFirstPay(1));
-		Assert.False(Shown("FirstPayTip1"));
+		Assert.False(Active("FirstPayTip1"));
 		Pay("Success3", "buyPoint 1");
 		Assert.Equal(33, Points);
 		Assert.Equal(12, Tools.GetThirdMoney());
@@ -120,8 +105,8 @@ public class ShopTests : EngineTest
 		OpenShop();
 		Run("ShopLayer TabelButtonClick 1");
 		Run("ShopLayer buyItem 5");
-		Assert.True(Shown("ChongzhiPanel"));
-		Assert.False(Shown("DaojuPanel"));
+		Assert.True(Active("ChongzhiPanel"));
+		Assert.False(Active("DaojuPanel"));
 		AssertItems(0, 0, 0);
 
 		Tools.SetPointCount(3);
@@ -167,8 +152,8 @@ public class ShopTests : EngineTest
 		AssertTip(true);
 		Assert.True(Tools.GetUnLockGame());
 		Assert.True(PrefsWriter.GetValueCSPM("LevelUnlocked" + GConst.levelInfo[GConst.Level.Level_Beanstalk].sceneName, false));
-		Assert.True(Shown("Libao0Bought"));
-		Assert.False(Shown("Libao0Price") || Obj("Libao0Button").GetComponent<Button>().enabled);
+		Assert.True(Active("Libao0Bought"));
+		Assert.False(Active("Libao0Price") || Obj("Libao0Button").GetComponent<Button>().enabled);
 		Assert.Contains("PayEvent 12", MUtils.Calls);
 		Pay("Success", "buyLibao 1");
 		Assert.Equal(1, Tools.GetLevelUpCount());
@@ -180,7 +165,7 @@ public class ShopTests : EngineTest
 		Pay("Success", "buyLibaoThird 1");
 		Assert.Contains("payByThird ShopLayer payCallBack 10", MUtils.Calls);
 		Assert.Equal(3, Tools.GetLevelUpCount());
-		Assert.False(Shown("FirstPayTip10"));
+		Assert.False(Active("FirstPayTip10"));
 		Pay("Success", "buyLibaoThird 1");
 		Assert.Equal(4, Tools.GetLevelUpCount());
 		Pay("Success", "buyLibaoThird 2");
@@ -209,25 +194,25 @@ public class ShopTests : EngineTest
 		OpenShop();
 		Run("ShopLayer ShowGiftGet");
 		Assert.Equal("12" + Language.Instance.GetText("YUAN"), Obj("ThirdPayPrice").GetComponent<Text>().text);
-		Assert.True(Shown("GiftGet0") && Shown("GiftGet1"));
-		Assert.False(Shown("GiftGet2") || Shown("GiftGot0") || Shown("GiftGot1") || Shown("GiftGot2"));
+		Assert.True(Active("GiftGet0") && Active("GiftGet1"));
+		Assert.False(Active("GiftGet2") || Active("GiftGot0") || Active("GiftGot1") || Active("GiftGot2"));
 
 		Run("ShopLayer GetGift 1");
 		Assert.Equal(12, Points);
 		AssertItems(1, 1, 1);
-		Assert.True(Shown("GiftGot1"));
-		Assert.False(Shown("GiftGet1"));
+		Assert.True(Active("GiftGot1"));
+		Assert.False(Active("GiftGet1"));
 		Run("ShopLayer GetGift 7");
 		Assert.Equal(22, Points);
 		AssertItems(1, 1, 1);
-		Assert.True(Shown("GiftGot0"));
+		Assert.True(Active("GiftGot0"));
 		Assert.Equal(1, Tools.GetButtonGetState(0));
 		Run("ShopLayer CloseGiftGet");
-		Assert.False(Shown("GiftLayer"));
+		Assert.False(Active("GiftLayer"));
 
 		Tools.SetThirdMoney(30);
 		Run("ShopLayer ShowGiftGet");
-		Assert.True(Shown("GiftGot0") && Shown("GiftGot1") && Shown("GiftGet2"));
+		Assert.True(Active("GiftGot0") && Active("GiftGot1") && Active("GiftGet2"));
 		Run("ShopLayer GetGift 2");
 		Assert.Equal(52, Points);
 		AssertItems(4, 4, 4);
@@ -241,14 +226,14 @@ public class ShopTests : EngineTest
 		Run("ShopLayer purchaseSBGift");
 		Assert.Contains("pay ShopLayer payCallBack 12", MUtils.Calls);
 		AssertTip(false);
-		Assert.True(Shown("SBGiftButton"));
+		Assert.True(Active("SBGiftButton"));
 		Assert.Equal(0, Tools.GetSongBing());
 
 		Pay("Success", "purchaseSBGift");
 		AssertTip(true);
 		Assert.Equal(10, Tools.GetSongBing());
 		Assert.Equal(1, Tools.GetGiftBuyState());
-		Assert.False(Shown("SBGiftButton"));
+		Assert.False(Active("SBGiftButton"));
 	}
 
 	[Fact]
@@ -257,11 +242,11 @@ public class ShopTests : EngineTest
 		OpenShop();
 		Assert.False(Obj("BuyBY").activeSelf || Obj("GetBYParent").activeSelf);
 		Run("ShopLayer ShowBYXiangqing");
-		Assert.True(Shown("BYDetails") && Shown("BYPurchaseButton"));
-		Assert.False(Shown("BYGetButton") || Shown("ChongzhiPanel"));
+		Assert.True(Active("BYDetails") && Active("BYPurchaseButton"));
+		Assert.False(Active("BYGetButton") || Active("ChongzhiPanel"));
 		Run("ShopLayer ShowGetUI");
-		Assert.True(Shown("BYGetButton"));
-		Assert.False(Shown("BYPurchaseButton"));
+		Assert.True(Active("BYGetButton"));
+		Assert.False(Active("BYPurchaseButton"));
 
 		Run("ShopLayer purchaseBYGift");
 		Assert.Contains("pay ShopLayer payCallBack 13", MUtils.Calls);
@@ -271,14 +256,14 @@ public class ShopTests : EngineTest
 		Assert.Equal(60, Points);
 		AssertItems(3, 3, 3);
 		Assert.Equal(1, Tools.GetBYGetState());
-		Assert.True(Shown("ChongzhiPanel"));
-		Assert.False(Shown("BYDetails") || Obj("BuyBY").activeSelf || Obj("GetBYParent").activeSelf);
+		Assert.True(Active("ChongzhiPanel"));
+		Assert.False(Active("BYDetails") || Obj("BuyBY").activeSelf || Obj("GetBYParent").activeSelf);
 
 		Run("ShopLayer ShowGetUI");
 		Run("ShopLayer GetBYPoint");
 		Assert.Equal(120, Points);
 		AssertItems(6, 6, 6);
-		Assert.False(Shown("BYDetails"));
+		Assert.False(Active("BYDetails"));
 	}
 
 	[Fact]
@@ -294,9 +279,9 @@ public class ShopTests : EngineTest
 		Assert.False(Obj("SBGiftButton").activeSelf);
 
 		Run("ShopLayer ShowXq");
-		Assert.True(Shown("ShopDetails"));
+		Assert.True(Active("ShopDetails"));
 		Run("ShopLayer ClosetX1");
-		Assert.False(Shown("ShopDetails"));
+		Assert.False(Active("ShopDetails"));
 		Run("ShopLayer quitShop");
 		Assert.False(Obj("ShopLayer").activeSelf);
 		Assert.True(Obj("ShopLayer").GetComponent<AudioSource>().isPlaying);
