@@ -127,6 +127,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null)
 		{
+			if (!activeInHierarchy)
+			{
+				return;
+			}
 			bool received = false;
 			foreach (Component c in components.ToArray())
 			{
