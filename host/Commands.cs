@@ -13,6 +13,11 @@ public static class Commands
 {
 	public const string Usage = "<GameObject> <Method> [arg] | wait <seconds> | show [GameObject] | prefs | quit";
 
+	/// <summary>
+	/// Reached only by a paid answer of the native helper, which the host cannot give.
+	/// </summary>
+	private static readonly string[] PaidAnswers = { "payCallBack", "ShowTransactionStatusAndroid", "GetGift", "GetBYPoint" };
+
 	public static string Run(string line)
 	{
 		string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -34,7 +39,15 @@ public static class Commands
 		{
 			return Usage;
 		}
-		GameObject target = GameObject.Find(words[0]) ?? EngineLoop.SceneObjects.FirstOrDefault(go => go.name == words[0]);
+		if (words[1].Contains("Success") || Array.IndexOf(PaidAnswers, words[1]) >= 0)
+		{
+			return words[1] + " is refused: only a paid answer of the native helper reaches it";
+		}
+		GameObject target = GameObject.Find(words[0]);
+		if (target == null && words[1] == "SetActive")
+		{
+			target = EngineLoop.SceneObjects.FirstOrDefault(go => go.name == words[0]);
+		}
 		if (target == null)
 		{
 			return "no GameObject named " + words[0];

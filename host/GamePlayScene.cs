@@ -10,7 +10,7 @@ public static class GamePlayScene
 {
 	public static void Build()
 	{
-		int level = PrefsWriter.GetValue<int>("LevelToLoad", 2);
+		int level = ToolsFun.GetInstance().GetCurLevelIndex();
 		GamePlayController gc = Make("GamePlayController", null).AddComponent<GamePlayController>();
 		gc.playerSpawnPositions = new Transform[] { Make("PlayerSpawn0", null).transform, Make("PlayerSpawn1", null).transform };
 		gc.playerSpawnPositions[0].position = new Vector3(-2f, 0f, 0f);
@@ -78,6 +78,7 @@ public static class GamePlayScene
 		gc.TutorialGUIManager = Make("TutorialGUI", null, false).AddComponent<TutorialGUIManager>();
 		gc.LoadingScreenObject = Make("LoadingScreen", null).AddComponent<LoadingScreen>();
 		gc.unLockGameObject = Make("UnLockGame", null, false);
+		gc.buttonNextLevel = MakeButton("ButtonNextLevel", gc.unLockGameObject.transform);
 		LevelSetUp setUp = Make("LevelSetUp", null).AddComponent<LevelSetUp>();
 		setUp.easyLevelLayout = Make("EasyLayout", setUp.transform, false);
 		setUp.hardLevelLayout = Make("HardLayout", setUp.transform, false);
@@ -150,8 +151,6 @@ public static class GamePlayScene
 		menu.pauseMenu = Make("PauseMenu", root, false);
 		gc.buttonQuitYes = MakeButton("ButtonQuitYes", menu.pauseMenu.transform);
 		menu.perkSelectionMenu = Make("PerkSelectionMenu", root, false);
-		gc.buttonForest = MakeButton("ButtonForest", menu.perkSelectionMenu.transform);
-		gc.buttonNextLevel = MakeButton("ButtonNextLevel", menu.perkSelectionMenu.transform);
 
 		menu.characterUpgradeMenu = Make("CharacterUpgradeMenu", root, false);
 		Material starFull = new Material("StarFull");
@@ -191,17 +190,17 @@ public static class GamePlayScene
 	{
 		PopUpSystem popUps = Make("PopUpSystem", null).AddComponent<PopUpSystem>();
 		gc.popUpSystem = popUps;
-		popUps.popupSimple = MakeWindow("PopupSimple", popUps.transform, false);
-		popUps.PopupTutorialWithImage = MakeWindow("PopupTutorialWithImage", popUps.transform, false);
-		popUps.popupHighScore = MakeWindow("PopupHighScore", popUps.transform, false);
+		popUps.popupSimple = MakePopUp("PopupSimple", popUps.transform, "Ok", null);
+		popUps.PopupTutorialWithImage = MakePopUp("PopupTutorialWithImage", popUps.transform, "Ok", null);
+		popUps.popupHighScore = MakePopUp("PopupHighScore", popUps.transform, "Ok", null);
 		popUps.popupHighScore.stars = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
 			popUps.popupHighScore.stars[i] = Make("PopupHighScoreStar" + i, popUps.popupHighScore.transform);
 		}
-		popUps.popupLevelUnlocked = MakeWindow("PopupLevelUnlocked", popUps.transform, false);
-		popUps.popupWithThumbAndConfirmButtons = MakeWindow("PopupWithThumbAndConfirmButtons", popUps.transform, true);
-		popUps.popupWithThumbAndDescription = MakeWindow("PopupWithThumbAndDescription", popUps.transform, false);
+		popUps.popupLevelUnlocked = MakePopUp("PopupLevelUnlocked", popUps.transform, "Ok", null);
+		popUps.popupWithThumbAndConfirmButtons = MakePopUp("PopupWithThumbAndConfirmButtons", popUps.transform, "Yes", "No");
+		popUps.popupWithThumbAndDescription = MakePopUp("PopupWithThumbAndDescription", popUps.transform, "Ok", null);
 		popUps.tutorialImages = new Texture[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -211,21 +210,5 @@ public static class GamePlayScene
 		popUps.soundUnlock = AudioClip.Create("Unlock", 22050, 1, 44100, false);
 		popUps.statusMessage = Make("StatusMessage", popUps.transform, false);
 		gc.buttonForceDisconnect = MakeButton("ButtonForceDisconnect", popUps.statusMessage.transform);
-	}
-
-	private static PopUpWindow MakeWindow(string name, Transform parent, bool confirm)
-	{
-		PopUpWindow window = Make(name, parent).AddComponent<PopUpWindow>();
-		window.title = MakeText(name + "Title", window.transform);
-		window.message = MakeText(name + "Message", window.transform);
-		window.image = Make(name + "Image", window.transform).AddComponent<MeshRenderer>();
-		window.buttonBackground = MakeButton(name + "Background", window.transform);
-		window.buttonPositive = MakeButton(name + (confirm ? "Yes" : "Ok"), window.transform);
-		if (confirm)
-		{
-			window.buttonNegative = MakeButton(name + "No", window.transform);
-		}
-		window.gameObject.SetActive(false);
-		return window;
 	}
 }

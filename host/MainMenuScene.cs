@@ -48,9 +48,16 @@ public static class MainMenuScene
 			thumb.thumbSketch.AddComponent<MeshRenderer>();
 		}
 		view.groupPrestigeModeSelect = Make("PrestigeModeSelect", main, false);
-		GameObject prestigeThumb = Make("PrestigeThumb", view.groupPrestigeModeSelect.transform);
-		prestigeThumb.AddComponent<MeshRenderer>();
-		prestigeThumb.AddComponent<LoadTextureOnEnable>().textureName = "CharacterThumbs/Thumb_Prestige_Boy";
+		view.buttonsPrestigeMode = new Button[BaseGameMode.PRESTIGE_MODE_TITLES.Length];
+		for (int i = 0; i < view.buttonsPrestigeMode.Length; i++)
+		{
+			string rank = BaseGameMode.PRESTIGE_MODE_TITLES[i].Replace(" ", string.Empty);
+			view.buttonsPrestigeMode[i] = MakeButton("ButtonPrestige" + rank, view.groupPrestigeModeSelect.transform);
+			view.buttonsPrestigeMode[i].buttonText.SetText(BaseGameMode.PRESTIGE_MODE_TITLES[i]);
+			GameObject thumb = Make("Thumb" + rank, view.buttonsPrestigeMode[i].transform);
+			thumb.AddComponent<MeshRenderer>();
+			thumb.AddComponent<LoadTextureOnEnable>().textureName = "CharacterThumbs/Thumb_Prestige_" + rank;
+		}
 
 		Transform levels = Make("LevelSelect", ui, false).transform;
 		view.groupLevelSelect = levels.gameObject;
@@ -91,32 +98,14 @@ public static class MainMenuScene
 		view.purchaseStatusMessage = MakeText("PurchaseStatusMessage", status);
 		view.buttonPurchaseFinish = MakeButton("ButtonPurchaseFinish", status);
 
-		view.popUpWindow = MakePopUp("PopUpWindow", ui, false);
-		view.popupWithDescriptionAndConfirmButtons = MakePopUp("PopUpConfirm", ui, true);
+		view.popUpWindow = MakePopUp("PopUpWindow", ui, null, null);
+		view.popupWithDescriptionAndConfirmButtons = MakePopUp("PopUpConfirm", ui, "Positive", "Negative");
 		view.popUpMessage = Make("PopUpMessage", ui).AddComponent<PopUpMessage>();
 		view.popupBuyAllLevelsPrefab = MakeBuyAllLevels(true);
 		view.popupBuyAllLevelsAmazonPrefab = MakeBuyAllLevels(false);
 		view.popupBuyAllLevelsOuyaPrefab = MakeBuyAllLevels(true);
 
 		ShopScene.Build(ui);
-	}
-
-	private static PopUpWindow MakePopUp(string name, Transform parent, bool confirm)
-	{
-		PopUpWindow popUp = Make(name, parent).AddComponent<PopUpWindow>();
-		popUp.title = MakeText(name + "Title", popUp.transform);
-		popUp.message = MakeText(name + "Message", popUp.transform);
-		if (confirm)
-		{
-			popUp.buttonPositive = MakeButton(name + "Positive", popUp.transform);
-			popUp.buttonNegative = MakeButton(name + "Negative", popUp.transform);
-		}
-		else
-		{
-			popUp.buttonBackground = MakeButton(name + "Background", popUp.transform);
-		}
-		popUp.gameObject.SetActive(false);
-		return popUp;
 	}
 
 	private static PopUpScreenshotsLevels MakeBuyAllLevels(bool withUnlock)

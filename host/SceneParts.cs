@@ -27,4 +27,23 @@ public static class SceneParts
 		button.buttonText = MakeText(name + "Text", button.transform);
 		return button;
 	}
+
+	public static PopUpWindow MakePopUp(string name, Transform parent, string positive, string negative)
+	{
+		PopUpWindow popUp = Make(name, parent).AddComponent<PopUpWindow>();
+		popUp.title = MakeText(name + "Title", popUp.transform);
+		popUp.message = MakeText(name + "Message", popUp.transform);
+		popUp.image = Make(name + "Image", popUp.transform).AddComponent<MeshRenderer>();
+		popUp.buttonBackground = MakeButton(name + "Background", popUp.transform);
+		if (positive != null)
+		{
+			popUp.buttonPositive = MakeButton(name + positive, popUp.transform);
+		}
+		if (negative != null)
+		{
+			popUp.buttonNegative = MakeButton(name + negative, popUp.transform);
+		}
+		popUp.gameObject.SetActive(false);
+		return popUp;
+	}
 }

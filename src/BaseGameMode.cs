@@ -5,7 +5,7 @@ using UnityEngine;
 
 public abstract class BaseGameMode : MonoBehaviour
 {
-	private static readonly string[] PRESTIGE_MODE_TITLES = new string[] { "Boy", "Prince", "King", "Dark Lord", "Emperor" };
+	public static readonly string[] PRESTIGE_MODE_TITLES = new string[] { "Boy", "Prince", "King", "Dark Lord", "Emperor" };
 
 	protected GamePlayController gc;
 

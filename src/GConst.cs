@@ -51,9 +51,24 @@ public static class GConst
 
 	public static bool AmazonStreamingBox = false;
 
-	public static bool DemoModeLevels = false;
+	/// <summary>
+	/// True until the all-levels pack is bought; this build saves no lock, so it answers false.
+	/// </summary>
+	public static bool DemoModeLevels
+	{
+		get
+		{
+			return PrefsWriter.GetValue("DEMO_MODE_LVLS", false);
+		}
+	}
 
-	public static bool DemoModeCharacters = false;
+	public static bool DemoModeCharacters
+	{
+		get
+		{
+			return PrefsWriter.GetValue("DEMO_MODE_CHARACTERS", false);
+		}
+	}
 
 	public static int DEMO_MAX_UNLOCKED_CHARACTER_ORDER_INDEX = 8;
 

@@ -103,8 +103,6 @@ public class GamePlayController : MonoBehaviour
 
 	public Button buttonChangeRole;
 
-	public Button buttonForest;
-
 	public Button buttonNextLevel;
 
 	public Button buttonForceDisconnect;
@@ -173,7 +171,7 @@ public class GamePlayController : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		this.LEVEL_ACTUALLY_LOADED = PrefsWriter.GetValue<int>("LevelToLoad", 2);
+		this.LEVEL_ACTUALLY_LOADED = ToolsFun.GetInstance().GetCurLevelIndex();
 		Handler = this.gameObject.AddComponent<SinglePlayer>();
 	}
 
@@ -187,7 +185,6 @@ public class GamePlayController : MonoBehaviour
 		this.buttonUpgradeMenu.clicked += (sender, args) => Handler.OnCharacterUpgradeMenuPressed(this.pauseMenuController);
 		this.buttonPerk.clicked += new EventHandler(this.OnButtonPerkPressed);
 		this.buttonChangeRole.clicked += (sender, args) => Handler.OnChangeRoleButtonPressed(this.playerController);
-		this.buttonForest.clicked += new EventHandler(singlePlayer.OnVisitLevelForestClicked);
 		this.buttonNextLevel.clicked += (sender, args) => singlePlayer.ToNextLevel();
 		this.buttonForceDisconnect.clicked += new EventHandler(Handler.OnButtonForceDisconnectPressed);
 	}
@@ -236,13 +233,13 @@ public class GamePlayController : MonoBehaviour
 
 	public void SetPrefsForLocalUnlockedCharacters()
 	{
+		ToolsFun.GetInstance().SaveStartersUnLock();
 		this.playerController.unlockedCharacters.Clear();
 		foreach (PlayerType.CharacterType type in GConst.UNLOCK_ORDER)
 		{
 			if (type != PlayerType.CharacterType.Bull && type != PlayerType.CharacterType.Health && type != PlayerType.CharacterType.PerkSlots
 				&& ToolsFun.GetInstance().GetPlayerUnLock(type))
 			{
-				PrefsWriter.SetValueCSPM("CharacterUnlocked" + type, true);
 				this.playerController.unlockedCharacters.Add(type);
 			}
 		}

@@ -17,6 +17,8 @@ public partial class MainMenuView
 
 	public GameObject groupPrestigeModeSelect;
 
+	public Button[] buttonsPrestigeMode;
+
 	public GameObject groupLevelSelect;
 
 	public ScrollList levelSelectScrollList;
@@ -135,6 +137,7 @@ public partial class MainMenuView
 	private void Awake()
 	{
 		MainMenuView.Instance = this;
+		ToolsFun.GetInstance().SaveStartersUnLock();
 	}
 
 	private void Start()
@@ -155,6 +158,10 @@ public partial class MainMenuView
 		{
 			tier.clicked += new EventHandler(this.OnBuyPointsPressed);
 		}
+		foreach (Button mode in this.buttonsPrestigeMode)
+		{
+			mode.clicked += new EventHandler(this.OnButtonPrestigeModeClicked);
+		}
 		if (GeneralPurposeVariables.skipToLevelSelectMenuInMainMenu)
 		{
 			GeneralPurposeVariables.skipToLevelSelectMenuInMainMenu = false;
@@ -166,6 +173,10 @@ public partial class MainMenuView
 			GeneralPurposeVariables.skipToPrestigeModeSelectInMainMenu = false;
 			this.StartInMainMenu();
 			this.groupPrestigeModeSelect.SetActive(true);
+			for (int i = 0; i < this.buttonsPrestigeMode.Length; i++)
+			{
+				this.buttonsPrestigeMode[i].gameObject.SetActive(i <= PrefsWriter.GetValueCS("PrestigeMode", 0));
+			}
 		}
 		else if (PrefsWriter.GetValueCS("noob at device", true))
 		{
@@ -270,6 +281,16 @@ public partial class MainMenuView
 		this.ShowLevelSelectMenu(false);
 		this.ShowLevelSelectMenuWL(false, false);
 		this.ShowMainMenu(true);
+	}
+
+	/// <summary>
+	/// The buttons are the prestige ranks in order, so a button's index is the player mode it saves.
+	/// </summary>
+	private void OnButtonPrestigeModeClicked(object sender, EventArgs args)
+	{
+		PrefsWriter.SetValueCS("PlayerMode", Array.IndexOf(this.buttonsPrestigeMode, sender));
+		this.groupPrestigeModeSelect.SetActive(false);
+		this.ShowLevelSelectMenu(true);
 	}
 
 	private void OnButtonBackBuyPointsClicked(object sender, EventArgs args)

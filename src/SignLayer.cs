@@ -5,6 +5,12 @@ public class SignLayer : MonoBehaviour
 {
 	private void Start()
 	{
+		int day = ToolsFun.GetInstance().GetDay();
+		int month = ToolsFun.GetInstance().GetMonth();
+		if (ToolsFun.GetInstance().GetSignDay() == day && ToolsFun.GetInstance().GetSignMonth() == month)
+		{
+			base.gameObject.SetActive(false);
+		}
 	}
 
 	public void AddPoint()

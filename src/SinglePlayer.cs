@@ -14,6 +14,7 @@ public class SinglePlayer : BaseGameMode
 	private bool tutorialUnspentPointsShown;
 	private bool animateLevelSelectButton;
 	private GameObject ropeOverPit;
+	private Coroutine changeGameSpeedRoutine;
 
     List<PlayerController> enemyTargets = new List<PlayerController>();
 
@@ -293,7 +294,7 @@ public class SinglePlayer : BaseGameMode
 	    // Stopping the slowdown coroutine here skips its own restore step, so the perk slowdown is
 	    // undone by hand below.
 	    gc.StopCoroutine("DisplayPerkButtonWhenSlowdownIsAvailableAgain");
-        StopCoroutine("ChangeGameSpeedCR");
+        StopCoroutine(changeGameSpeedRoutine);
 		ToolsFun.GetInstance().AddPlayerDiedTimes();
         if (inSlowDownByPerk)
         {
@@ -1103,7 +1104,7 @@ public class SinglePlayer : BaseGameMode
 
     public override void ChangeGameSpeed(float slowdownTime, float enemySlowSpeed, bool slowedDownByPerk, int playerID = 0)
 	{
-        StartCoroutine(ChangeGameSpeedCR(slowdownTime, enemySlowSpeed, slowedDownByPerk));
+        changeGameSpeedRoutine = StartCoroutine(ChangeGameSpeedCR(slowdownTime, enemySlowSpeed, slowedDownByPerk));
 	}
 
     protected override IEnumerator ChangeGameSpeedCR(float slowdownTime, float enemySlowSpeed, bool slowedDownByPerk)

@@ -177,9 +177,19 @@ public class ToolsFun
 		return DateTime.Now.Month;
 	}
 
+	public int GetSignDay()
+	{
+		return PlayerPrefs.GetInt("SignDay", 0);
+	}
+
 	public void SetSignDay(int day)
 	{
 		PlayerPrefs.SetInt("SignDay", day);
+	}
+
+	public int GetSignMonth()
+	{
+		return PlayerPrefs.GetInt("SignMonth", 0);
 	}
 
 	public void SetSignMonth(int month)
@@ -209,6 +219,17 @@ public class ToolsFun
 	public void SetPlayerUnLock(PlayerType.CharacterType type, bool unlocked)
 	{
 		PrefsWriter.SetValueCSPM("CharacterUnlocked" + type, unlocked);
+	}
+
+	/// <summary>
+	/// Saves the starters' unlock under the key that the thumbnails and the game read.
+	/// </summary>
+	public void SaveStartersUnLock()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			this.SetPlayerUnLock(GConst.UNLOCK_ORDER[i], true);
+		}
 	}
 
 	public bool GetUnLockGame()

@@ -1,9 +1,11 @@
-// Stand-in for the OUYA ODK store plugin: the store never finishes its setup, so nothing can be bought.
+// Stand-in for the OUYA ODK store plugin: the store never finishes its setup, so nothing can be bought; requests are recorded and logged.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class OuyaSDK
 {
+	public static List<string> requests = new List<string>();
+
 	public interface IGetProductsListener
 	{
 	}
@@ -43,16 +45,18 @@ public static class OuyaSDK
 
 	public static void requestProductList(List<Purchasable> purchasables)
 	{
+		requests.Add("requestProductList " + purchasables.Count);
 		Debug.Log("OuyaSDK requestProductList " + purchasables.Count);
 	}
 
 	public static void requestPurchase(Purchasable purchasable)
 	{
-		Debug.Log("OuyaSDK requestPurchase " + purchasable.productId);
+		requestPurchase(purchasable.productId);
 	}
 
 	public static void requestPurchase(string productId)
 	{
+		requests.Add("requestPurchase " + productId);
 		Debug.Log("OuyaSDK requestPurchase " + productId);
 	}
 }

@@ -16,7 +16,11 @@ public abstract class EngineTest
 		MUtils.Reset();
 		GConst.ChineseOnlyBuild = true;
 		GConst.OuyaBuild = GConst.UseAmazonIAP = GConst.ChinaMobile = GConst.UseChineseLmMob = false;
-		GConst.AmazonStreamingBox = GConst.DemoModeLevels = GConst.DemoModeCharacters = false;
+		GConst.AmazonStreamingBox = false;
+		GoogleIAB.requests.Clear();
+		OuyaSDK.requests.Clear();
+		CmBillingAndroid.requests.Clear();
+		LmMobAndroidConnector.requests.Clear();
 		GeneralPurposeVariables.skipToLevelSelectMenuInMainMenu = GeneralPurposeVariables.skipToPrestigeModeSelectInMainMenu = false;
 		PurchaseAndroid.m_showVipState = PurchaseAndroid.gIsThirdPay = PurchaseAndroid.gLoginSuccess = false;
 		PurchaseAndroid.m_onLineState = true;

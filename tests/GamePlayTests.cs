@@ -267,13 +267,29 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(0.5f, PrefsWriter.GetValueCSPM("ZoomValue_3", 0f));
 		StartLevel(3);
 		Press("ButtonQuitYes");
+		Assert.Null(Obj("MainMenuView"));
+		Press("ButtonPause");
+		Press("ButtonQuitYes");
 		Assert.NotNull(Obj("MainMenuView"));
 		Assert.False(Active("LevelSelect"));
-		StartLevel(2);
-		Collect();
-		Press("ButtonForest");
+		StartLevel(2, firstPlay: true, play: false);
+		Run("wait 1.2");
+		Dismiss();
+		Run("wait 4");
+		Collect(10);
+		Press("PopupWithThumbAndConfirmButtonsYes");
 		Assert.Equal(3, Gc.LEVEL_ACTUALLY_LOADED);
-		Assert.Equal(30, SavedCSPM("XP"));
+		Assert.Equal(300, SavedCSPM("XP"));
+		Press("ButtonNextLevel");
+		Assert.Equal(3, Gc.LEVEL_ACTUALLY_LOADED);
+		MUtils.TanChuangState = 1;
+		Press("ButtonRestart");
+		Run("wait 1");
+		Collect(15);
+		while (Gc.popUpSystem.IsShowingMessage)
+		{
+			Dismiss();
+		}
 		Press("ButtonNextLevel");
 		Assert.Equal(4, Gc.LEVEL_ACTUALLY_LOADED);
 		Assert.Equal(4, PlayerPrefs.GetInt("LevelToLoad"));

@@ -43,12 +43,12 @@ public class LibraryTests : EngineTest
 		Load("MainMenu");
 		Run("MainMenu SetActive true");
 		Run("PrestigeModeSelect SetActive true");
-		Assert.Equal("Thumb_Prestige_Boy", MainTexture("PrestigeThumb").name);
+		Assert.Equal("Thumb_Prestige_Boy", MainTexture("ThumbBoy").name);
 		Texture other = ResourceLoader.LoadTexture("CharacterThumbs/Thumb_Prestige_King");
-		Obj("PrestigeThumb").GetComponent<Renderer>().material.mainTexture = other;
+		Obj("ThumbBoy").GetComponent<Renderer>().material.mainTexture = other;
 		Run("PrestigeModeSelect SetActive false");
 		Run("PrestigeModeSelect SetActive true");
-		Assert.Same(other, MainTexture("PrestigeThumb"));
+		Assert.Same(other, MainTexture("ThumbBoy"));
 	}
 
 	[Fact]

@@ -212,8 +212,7 @@ public class MainMenuTests : EngineTest
 	public void DemoBuildSellsAllLevelsThroughGooglePlay()
 	{
 		GConst.ChineseOnlyBuild = false;
-		GConst.DemoModeLevels = true;
-		GoogleIAB.requests.Clear();
+		PrefsWriter.SetValue("DEMO_MODE_LVLS", true);
 		LoadMenu(0, true);
 		Run("LevelScrollList SelectItem 4");
 		Run("ButtonForceUnlock OnMouseUpAsButton");
@@ -249,9 +248,12 @@ public class MainMenuTests : EngineTest
 		string allLevels = GoogleIAB.requests[0].Substring("purchaseProduct ".Length);
 		Obj("MainMenuView").SendMessage("OnPurchaseSuccessfullAndroid", new GooglePurchase { productId = allLevels });
 		Obj("MainMenuView").SendMessage("OnPurchaseSuccessfullAndroid", new GooglePurchase { productId = "points" });
-		Assert.False(PrefsWriter.GetValue("DEMO_MODE_LVLS", true));
 		Assert.Equal("YOU_PURCHASED_MORE_LEVELS", Text("PurchaseStatusMessage"));
 		Assert.Equal("consumeProduct points", GoogleIAB.requests.Last());
+		Run("ButtonPurchaseFinish OnMouseUpAsButton");
+		Run("ButtonForceUnlock OnMouseUpAsButton");
+		Assert.True(Active("PopUpConfirm"));
+		Assert.False(Active("PopUpBuyAllLevels(Clone)"));
 
 		PlayerPrefs.DeleteKey("DEMO_MODE_LVLS");
 		List<GooglePurchase> owned = new List<GooglePurchase> { new GooglePurchase { productId = allLevels }, new GooglePurchase { productId = "old" } };
@@ -264,9 +266,8 @@ public class MainMenuTests : EngineTest
 	public void OtherStoreBuildsAnswerNotAllowed()
 	{
 		GConst.ChineseOnlyBuild = false;
-		GConst.DemoModeLevels = GConst.ChinaMobile = true;
-		CmBillingAndroid.requests.Clear();
-		LmMobAndroidConnector.requests.Clear();
+		GConst.ChinaMobile = true;
+		PrefsWriter.SetValue("DEMO_MODE_LVLS", true);
 		LoadMenu(0, true);
 		Run("LevelScrollList SelectItem 4");
 		Run("ButtonForceUnlock OnMouseUpAsButton");
@@ -275,6 +276,7 @@ public class MainMenuTests : EngineTest
 
 		GConst.ChinaMobile = false;
 		GConst.UseChineseLmMob = true;
+		Run("MainMenuView ShowLevelSelectMenu true");
 		Run("ButtonBuyPoints OnMouseUpAsButton");
 		Assert.Equal("ShowOfferWall", LmMobAndroidConnector.requests.Single());
 
@@ -282,13 +284,16 @@ public class MainMenuTests : EngineTest
 		GConst.OuyaBuild = true;
 		Run("ButtonBuyPoints OnMouseUpAsButton");
 		Assert.Equal(T("YOU_ARE_NOT_ALLOWED_TO_MAKE_PAYMENTS"), Text("PurchaseStatusMessage"));
-		Run("ButtonPurchaseFinish OnMouseUpAsButton");
+		Run("MainMenuView ShowLevelSelectMenu true");
 		Run("ButtonForceUnlock OnMouseUpAsButton");
 		Assert.True(Active("PopUpBuyAllLevels(Clone)"));
 		string allLevels = CmBillingAndroid.requests[0].Split(' ')[3];
 		List<OuyaSDK.Product> products = new List<OuyaSDK.Product> { new OuyaSDK.Product { identifier = allLevels, priceInCents = 250 } };
 		Obj("MainMenuView").SendMessage("PopulateDemoPopUpPricesOuya", products);
 		Assert.Equal(T("UNLOCK") + "\n" + 2.5f + " USD", Text("BuyLevelsText"));
+		Run("ButtonUnlockAllLevels OnMouseUpAsButton");
+		Assert.Equal("requestPurchase " + allLevels, OuyaSDK.requests.Single());
+		Run("ButtonPurchaseFinish OnMouseUpAsButton");
 
 		GConst.OuyaBuild = false;
 		GConst.UseAmazonIAP = true;
@@ -296,6 +301,7 @@ public class MainMenuTests : EngineTest
 		Run("ButtonBuyPoints OnMouseUpAsButton");
 		Assert.Equal(T("CHECK_NETWORK_REACHABILITY"), Text("PurchaseStatusMessage"));
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Run("MainMenuView ShowLevelSelectMenu true");
 		Run("ButtonBuyPoints OnMouseUpAsButton");
 		Assert.True(Active("BuyPointsMenu"));
 	}

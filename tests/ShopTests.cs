@@ -197,12 +197,12 @@ public class ShopTests : EngineTest
 		Assert.True(Active("GiftGet0") && Active("GiftGet1"));
 		Assert.False(Active("GiftGet2") || Active("GiftGot0") || Active("GiftGot1") || Active("GiftGot2"));
 
-		Run("ShopLayer GetGift 1");
+		Obj("ShopLayer").SendMessage("GetGift", 1);
 		Assert.Equal(12, Points);
 		AssertItems(1, 1, 1);
 		Assert.True(Active("GiftGot1"));
 		Assert.False(Active("GiftGet1"));
-		Run("ShopLayer GetGift 7");
+		Obj("ShopLayer").SendMessage("GetGift", 7);
 		Assert.Equal(22, Points);
 		AssertItems(1, 1, 1);
 		Assert.True(Active("GiftGot0"));
@@ -213,7 +213,7 @@ public class ShopTests : EngineTest
 		Tools.SetThirdMoney(30);
 		Run("ShopLayer ShowGiftGet");
 		Assert.True(Active("GiftGot0") && Active("GiftGot1") && Active("GiftGet2"));
-		Run("ShopLayer GetGift 2");
+		Obj("ShopLayer").SendMessage("GetGift", 2);
 		Assert.Equal(52, Points);
 		AssertItems(4, 4, 4);
 	}
@@ -260,7 +260,7 @@ public class ShopTests : EngineTest
 		Assert.False(Active("BYDetails") || Obj("BuyBY").activeSelf || Obj("GetBYParent").activeSelf);
 
 		Run("ShopLayer ShowGetUI");
-		Run("ShopLayer GetBYPoint");
+		Obj("ShopLayer").SendMessage("GetBYPoint");
 		Assert.Equal(120, Points);
 		AssertItems(6, 6, 6);
 		Assert.False(Active("BYDetails"));
