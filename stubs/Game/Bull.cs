@@ -5,9 +5,8 @@ using UnityEngine;
 public class Bull : PlayerType
 {
 	public const float RageLength = 5f;
+
 	public PlayerType.CharacterType PreviousPlayerCharacterType;
-	public bool Raging;
-	public int blinks;
 
 	public void StartRage(PlayerType.CharacterType previous)
 	{
@@ -18,20 +17,17 @@ public class Bull : PlayerType
 
 	private IEnumerator RageCR()
 	{
-		this.Raging = true;
 		for (float left = RageLength; left > 0; left -= 0.5f)
 		{
 			GamePlayController.Handler.OnUpdateRageProgressBar(left / RageLength, this);
 			yield return new WaitForSeconds(0.5f);
 		}
 		yield return this.StartCoroutine(GamePlayController.Handler.OnBlinkOneRound(this, 1f));
-		this.Raging = false;
 		GamePlayController.Handler.OnPlayerChangeWeapon((int)this.PreviousPlayerCharacterType, 0);
 	}
 
 	public IEnumerator BlinkOneRoundSimple(float blinkLength)
 	{
 		yield return new WaitForSeconds(blinkLength);
-		this.blinks++;
 	}
 }

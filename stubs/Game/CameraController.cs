@@ -1,13 +1,9 @@
-// Stand-in for the game's camera: zoom (restored from the saved value), pause-menu state and the shakes asked of it.
+// Stand-in for the game's camera: its zoom, restored from the saved value; pause-menu moves and shakes show nothing.
 using UnityEngine;
 
 public class CameraController : MonoBehaviour
 {
 	public float ZoomInPercent = 0.5f;
-	public bool inPauseMenu;
-	public int shakes;
-	public Vector2 lastShake;
-	public bool lastShakeVertical;
 
 	private void Start()
 	{
@@ -16,23 +12,16 @@ public class CameraController : MonoBehaviour
 
 	public void EnterPauseMenu(bool enter)
 	{
-		this.inPauseMenu = enter;
+		// this stand-in has no pause-menu view
 	}
 
 	public void StartShaker(Vector2 shakeData)
 	{
-		this.Shake(shakeData, false);
+		// this stand-in has no camera shake
 	}
 
 	public void StartVerticalShaker(Vector2 shakeData)
 	{
-		this.Shake(shakeData, true);
-	}
-
-	private void Shake(Vector2 shakeData, bool vertical)
-	{
-		this.shakes++;
-		this.lastShake = shakeData;
-		this.lastShakeVertical = vertical;
+		// this stand-in has no camera shake
 	}
 }

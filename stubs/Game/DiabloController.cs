@@ -4,8 +4,11 @@ using UnityEngine;
 public class DiabloController : MonoBehaviour
 {
 	public int health = 3;
+
 	public bool IsDead;
+
 	public int laughs;
+
 	public int muffinsPicked;
 
 	public void StartLaughing()

@@ -1,19 +1,17 @@
-// Stand-in for the game's Dracula (Halloween level): appears when asked; a player's death ends the appearance.
+// Stand-in for the game's Dracula (Halloween level): counts the times it is asked to appear.
 using UnityEngine;
 
 public class DraculaController : MonoBehaviour
 {
-	public bool Showing;
 	public int timesShown;
 
 	public void ShowDracula()
 	{
-		this.Showing = true;
 		this.timesShown++;
 	}
 
 	public void PlayerDiedWhileAnimating()
 	{
-		this.Showing = false;
+		// this stand-in has no appearance to end
 	}
 }

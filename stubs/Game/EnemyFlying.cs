@@ -1,11 +1,9 @@
-// Stand-in for the game's flying enemy (pool 2): tells the Handler when it takes off; its update loop counts frames.
+// Stand-in for the game's flying enemy (pool 2): tells the Handler when it takes off; its update loop runs while it is active.
 using System.Collections;
 using UnityEngine;
 
 public class EnemyFlying : EnemyModel
 {
-	public int flightUpdates;
-
 	public override int EnemyType()
 	{
 		return 2;
@@ -21,7 +19,6 @@ public class EnemyFlying : EnemyModel
 	{
 		while (this.gameObject.activeInHierarchy)
 		{
-			this.flightUpdates++;
 			yield return null;
 		}
 	}

@@ -4,9 +4,13 @@ using UnityEngine;
 public class EnemyModel : MonoBehaviour
 {
 	public int PoolIndex;
+
 	public bool IsInRageMode;
+
 	public bool IsDead;
+
 	public int direction = 1;
+
 	public float AnimationSpeed = 1f;
 
 	public virtual int XPPoints
@@ -38,7 +42,9 @@ public class EnemyModel : MonoBehaviour
 		}
 	}
 
-	/// <summary>A collider that is a child of a player is the player's weapon; any other collider but the player's turns the enemy.</summary>
+	/// <summary>
+	/// A collider that is a child of a player is the player's weapon; any other collider but the player's turns the enemy.
+	/// </summary>
 	protected void OnTriggerEnter(Collider other)
 	{
 		if (!this.gameObject.activeInHierarchy || this.IsDead)

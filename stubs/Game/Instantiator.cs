@@ -6,23 +6,30 @@ using UnityEngine;
 public class Instantiator : MonoBehaviour
 {
 	public const int EnemyPoolSize = 6;
+
 	public const int MuffinPoolSize = 5;
 
 	public static Instantiator Instance;
 
 	public List<EnemyModel>[] enemyPools;
+
 	public List<EnemyModel> activeEnemies = new List<EnemyModel>();
+
 	public ObjectPool<MuffinScript>[] muffinPools;
+
 	public ItemList<MuffinSpawnPoint> muffinSpawnPositions = new ItemList<MuffinSpawnPoint>();
+
 	public MuffinSpawnPoint CurrentMuffinSpawnPoint;
+
 	public Vector3[] enemySpawnPositions = new Vector3[] { new Vector3(-8f, 4f, 0f), new Vector3(0f, 8f, 0f), new Vector3(8f, 4f, 0f) };
+
 	public bool ResetEnemySpawner;
+
 	public bool StartedSpawningEnemies;
+
 	public int lastScore;
-	public Vector3 lastTextPosition;
-	public string lastFloatingText;
+
 	public int starsHitEffects;
-	public bool lastStarsFromLeft;
 
 	private void Awake()
 	{
@@ -61,7 +68,9 @@ public class Instantiator : MonoBehaviour
 		return objects;
 	}
 
-	/// <summary>Every delay seconds, while fewer than max enemies are active, spawns a free enemy of the level's kind through the Handler.</summary>
+	/// <summary>
+	/// Every delay seconds, while fewer than max enemies are active, spawns a free enemy of the level's kind through the Handler.
+	/// </summary>
 	public IEnumerator SpawnEnemiesCR(int max, float delay)
 	{
 		this.StartedSpawningEnemies = true;
@@ -88,7 +97,9 @@ public class Instantiator : MonoBehaviour
 		}
 	}
 
-	/// <summary>Spawn point indices outside the table are drawn at random; enemies from the right-hand point walk left.</summary>
+	/// <summary>
+	/// Spawn point indices outside the table are drawn at random; enemies from the right-hand point walk left.
+	/// </summary>
 	public int GetSpawnPointIndexAndMovementDirection(int spawnPointIndex, out int movementDirection)
 	{
 		if (spawnPointIndex < 0 || spawnPointIndex >= this.enemySpawnPositions.Length)
@@ -128,18 +139,15 @@ public class Instantiator : MonoBehaviour
 	public void SpawnScoreText(Vector3 position, int score)
 	{
 		this.lastScore = score;
-		this.lastTextPosition = position;
 	}
 
 	public void SpawnFloatingText(Vector3 position, string text)
 	{
-		this.lastFloatingText = text;
-		this.lastTextPosition = position;
+		// this stand-in has no floating texts
 	}
 
 	public void SpawnStarsHitEffect(Vector3 position, bool fromLeft)
 	{
 		this.starsHitEffects++;
-		this.lastStarsFromLeft = fromLeft;
 	}
 }

@@ -5,7 +5,9 @@ public class MuffinSpawnPoint : MonoBehaviour
 {
 	public float spawnPointRadius = 1f;
 
-	/// <summary>Another of the Instantiator's points at random (this one only when it is the only point).</summary>
+	/// <summary>
+	/// Another of the Instantiator's points at random (this one only when it is the only point).
+	/// </summary>
 	public MuffinSpawnPoint GetNextSpawnPoint(int difficulty)
 	{
 		ItemList<MuffinSpawnPoint> points = Instantiator.Instance.muffinSpawnPositions;

@@ -5,6 +5,7 @@ using UnityEngine;
 public class ObjectPool<T> where T : Component
 {
 	public List<T> objects;
+
 	private int next;
 
 	public ObjectPool(List<T> objects)

@@ -6,23 +6,35 @@ using UnityEngine;
 public class PlayerController : MonoBehaviour
 {
 	public const int MaxLives = 3;
+
 	public const float InjuryImmunityTime = 2f;
 
 	public PlayerType[] characters;
+
 	public List<PlayerType.CharacterType> unlockedCharacters = new List<PlayerType.CharacterType>();
+
 	public PlayerType CurrentPlayerType;
+
 	public AudioClip transformSound;
+
 	public int PrestigeModeLevel;
+
 	public bool Alive;
+
 	public int lives;
+
 	public bool godMode;
+
 	public int stuns;
-	public int fireRespawns;
+
 	public int skillRefreshes;
-	public int lastMine = -1;
+
 	public float edgesRedTime;
+
 	public bool santaSack;
+
 	public bool speedTrail;
+
 	public bool[] perks = new bool[6];
 
 	public PlayerType.CharacterType CurrentPlayerCharacterType
@@ -135,12 +147,13 @@ public class PlayerController : MonoBehaviour
 	{
 		if (this.LoseLife())
 		{
-			this.fireRespawns++;
 			GamePlayController.Handler.OnPlayerControllerSurvivedFire(this, respawnPosition);
 		}
 	}
 
-	/// <summary>Takes a life; with none left the player dies and the Handler is told. Answers whether the player lives on.</summary>
+	/// <summary>
+	/// Takes a life; with none left the player dies and the Handler is told. Answers whether the player lives on.
+	/// </summary>
 	private bool LoseLife()
 	{
 		this.lives--;
@@ -149,7 +162,6 @@ public class PlayerController : MonoBehaviour
 			return true;
 		}
 		this.Alive = false;
-		this.CurrentPlayerType.playingDieAnim = true;
 		GamePlayController.Handler.OnPlayerDied(this);
 		return false;
 	}
@@ -206,7 +218,7 @@ public class PlayerController : MonoBehaviour
 
 	public void DetonateMine(int poolIndex)
 	{
-		this.lastMine = poolIndex;
+		// this stand-in has no mines
 	}
 
 	public void TurnEdgesRedForImmunity(float time)
@@ -236,9 +248,11 @@ public class PlayerController : MonoBehaviour
 
 	public void ClearParticles()
 	{
+		// this stand-in has no particles
 	}
 
 	public void ForceExitJapaneseEffect(bool animate)
 	{
+		// this stand-in has no Japanese effect
 	}
 }

@@ -10,13 +10,15 @@ public class PlayerType : MonoBehaviour
 	}
 
 	public CharacterType PlayerCharacterType;
+
 	public int CharacterLevel;
+
 	public AudioClip soundAppear;
+
 	public int STATS_KILL_COUNT;
-	public bool playingDieAnim;
 
 	public void StopAnimDie()
 	{
-		this.playingDieAnim = false;
+		// this stand-in has no animations
 	}
 }

@@ -6,6 +6,7 @@ public class Portal : MonoBehaviour
 	public const float DeactivationTime = 2f;
 
 	public Portal destinationPortal;
+
 	private float activeAgainAt;
 
 	public bool CoolingDown

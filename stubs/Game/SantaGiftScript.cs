@@ -1,10 +1,9 @@
-// Stand-in for the game's Santa gift (Christmas level): the player touching it reaches the Handler; keeps carrier and visibility.
+// Stand-in for the game's Santa gift (Christmas level): the player touching it reaches the Handler; keeps its carrier.
 using UnityEngine;
 
 public class SantaGiftScript : MonoBehaviour
 {
 	public PlayerController Carrier;
-	public bool Invisible;
 
 	private void OnTriggerEnter(Collider other)
 	{
@@ -22,6 +21,6 @@ public class SantaGiftScript : MonoBehaviour
 
 	public void MakeInvisible(bool invisible)
 	{
-		this.Invisible = invisible;
+		// this stand-in has no sprite to hide
 	}
 }

@@ -1,15 +1,11 @@
-// Stand-in for the game's snowman character: records the ice walls and ice cubes it is asked to make.
+// Stand-in for the game's snowman character: its special attack asks the Handler for an ice wall; no walls or ice cubes are made.
 using UnityEngine;
 
 public class SnowMan : PlayerType
 {
-	public int iceWalls;
-	public Vector3 lastIceWall;
-	public EnemyModel frozenEnemy;
-	public float frostLength;
-	public bool largeCube;
-
-	/// <summary>The snowman's special attack (typed command while it is the current character).</summary>
+	/// <summary>
+	/// The snowman's special attack (typed command while it is the current character).
+	/// </summary>
 	public void BuildIceWall()
 	{
 		if (this.gameObject.activeInHierarchy)
@@ -21,24 +17,16 @@ public class SnowMan : PlayerType
 
 	public void SpawnIceWall(Vector3 position, int lvl)
 	{
-		this.iceWalls++;
-		this.lastIceWall = position;
+		// this stand-in has no ice walls
 	}
 
 	public void SpawnLargeIceCube(EnemyModel enemy, float len, PlayerController owner)
 	{
-		this.Freeze(enemy, len, true);
+		// this stand-in has no ice cubes
 	}
 
 	public void SpawnSmallIceCube(EnemyModel enemy, float len, PlayerController owner)
 	{
-		this.Freeze(enemy, len, false);
-	}
-
-	private void Freeze(EnemyModel enemy, float len, bool large)
-	{
-		this.frozenEnemy = enemy;
-		this.frostLength = len;
-		this.largeCube = large;
+		// this stand-in has no ice cubes
 	}
 }

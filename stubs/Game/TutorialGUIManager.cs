@@ -1,4 +1,4 @@
-// Stand-in for the game's tutorial overlay: its intro shows for a few seconds, then muffins start; later texts are flags.
+// Stand-in for the game's tutorial overlay: its intro shows for a few seconds, then muffins start.
 using System.Collections;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class TutorialGUIManager : MonoBehaviour
 	public const float IntroLength = 3f;
 
 	public bool ShowingGUI;
-	public bool muffinsTextShown;
 
 	public void Initialize()
 	{
@@ -26,7 +25,7 @@ public class TutorialGUIManager : MonoBehaviour
 
 	public void ShowMuffinsText()
 	{
-		this.muffinsTextShown = true;
+		// this stand-in has no tutorial texts
 	}
 
 	public void DeactivateAndDestroy()
