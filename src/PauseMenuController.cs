@@ -33,8 +33,6 @@ public class PauseMenuController : MonoBehaviour
 
 	private bool[] perks = new bool[6];
 
-	private bool hadShowItemLayer;
-
 	private PrefsKeeper prefsKeeper = new PrefsKeeper();
 
 	private void Awake()
@@ -114,18 +112,6 @@ public class PauseMenuController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The perk menu's perk buttons: switches a perk on or off, when a perk slot is unlocked.
-	/// </summary>
-	public void TogglePerk(int index)
-	{
-		if (this.PerksUnlocked() > 0)
-		{
-			this.perks[index] = !this.perks[index];
-			GamePlayController.Instance.playerController.SetPerkActive(index, this.perks[index]);
-		}
-	}
-
-	/// <summary>
 	/// The perk slots open: none before the stored muffins reach the PerkSlots card's requirement,
 	/// then one more than that card's level.
 	/// </summary>
@@ -165,7 +151,7 @@ public class PauseMenuController : MonoBehaviour
 
 	public void SetHadShowItemLayer(bool shown)
 	{
-		this.hadShowItemLayer = shown;
+		// this build has no item layer whose showing is remembered
 	}
 
 	private IEnumerator LvlUpCharactersAnimate()

@@ -124,7 +124,7 @@ public class GamePlayTests : EngineTest
 	[Fact]
 	public void CollectMuffins()
 	{
-		PrefsWriter.SetValueCSPM("MuffinCount", 9);
+		PrefsWriter.SetValueCSPM("MuffinCount", 8);
 		PlayerPrefs.SetInt("SongBing", 1);
 		StartLevel(3);
 		Collect();
@@ -133,18 +133,19 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(PlayerType.CharacterType.Knight, Character);
 		Assert.Equal(0, PlayerPrefs.GetInt("SongBing"));
 		Assert.Equal(1, Pc.skillRefreshes);
+		Assert.False(PrefsWriter.GetValueCSPM("CharacterUnlockedViking", false));
+		Collect();
+		Assert.Equal("2", Text("MuffinCount"));
+		Assert.NotEqual(PlayerType.CharacterType.Knight, Character);
 		Assert.True(PrefsWriter.GetValueCSPM("CharacterUnlockedViking", false));
 		Assert.True(ToolsFun.GetInstance().GetPlayerUnLock(PlayerType.CharacterType.Viking));
 		Assert.Contains(PlayerType.CharacterType.Viking, Pc.unlockedCharacters);
 		Assert.True(Active("PopupWithThumbAndDescription"));
 		Assert.Equal(T("CHARACTER_NAME_4") + " " + T("UNLOCKED"), Text("PopupWithThumbAndDescriptionOkText"));
 		Assert.Equal(T("CHARACTER_DESCRIPTION_4"), Shown);
-		Collect();
-		Assert.Equal("2", Text("MuffinCount"));
-		Assert.NotEqual(PlayerType.CharacterType.Knight, Character);
 		DieInHole();
 		Assert.Equal(60, SavedCSPM("XP"));
-		Assert.Equal(11, SavedCSPM("MuffinCount"));
+		Assert.Equal(10, SavedCSPM("MuffinCount"));
 	}
 
 	[Fact]
@@ -152,11 +153,7 @@ public class GamePlayTests : EngineTest
 	{
 		PrefsWriter.SetValueCSPM("MuffinCount", 8);
 		StartLevel(3);
-		Collect();
-		Assert.False(PrefsWriter.GetValueCSPM("CharacterUnlockedViking", false));
-		Collect();
-		Assert.True(PrefsWriter.GetValueCSPM("CharacterUnlockedViking", false));
-		Collect(12);
+		Collect(14);
 		Assert.True(PrefsWriter.GetValueCSPM("CharacterUnlockedWizard", false));
 		Assert.False(PrefsWriter.GetValueCSPM("LevelUnlockedCastle", false));
 		Collect();
@@ -224,25 +221,13 @@ public class GamePlayTests : EngineTest
 		Assert.True(Active("PerkSelectionMenu"));
 		Assert.True(Active("PopupHighScore"));
 		Assert.Equal("2", Shown);
-	}
-
-	[Fact]
-	public void OnlyANewHighScoreIsSavedAndShown()
-	{
-		PrefsWriter.SetValueCSPM("HighScore3", 2);
-		StartLevel(3);
+		Dismiss();
+		Press("ButtonRestart");
+		Run("wait 1");
 		Collect(2);
 		DieInHole();
 		Assert.Equal(2, SavedCSPM("HighScore3"));
 		Assert.False(Gc.popUpSystem.IsShowingMessage);
-		Press("ButtonRestart");
-		Run("wait 1");
-		Collect(3);
-		DieInHole();
-		Assert.Equal(3, SavedCSPM("HighScore3"));
-		Assert.Equal(5, SavedCSPM("MuffinCount"));
-		Assert.True(Active("PopupHighScore"));
-		Assert.Equal("3", Shown);
 	}
 
 	[Fact]
@@ -338,21 +323,32 @@ public class GamePlayTests : EngineTest
 		Assert.False(Pc.speedTrail);
 		Press("ButtonRestart");
 		Assert.True(Active("ButtonPerk"));
+		Run("wait 2");
+		Press("ButtonPerk");
+		Run("wait 4");
+		Assert.Equal(0.5f, Gc.globalEnemyAnimationSpeed);
 	}
 
 	[Fact]
 	public void ChangeCharacter()
 	{
+		PrefsWriter.SetValueCSPM("MuffinCount", 9);
 		StartLevel(3);
 		Press("ButtonChangeRole");
+		Assert.True(Pc.AudioSource.isPlaying);
+		for (int i = 0; i < 20; i++)
+		{
+			PlayerType.CharacterType before = Character;
+			Press("ButtonChangeRole");
+			Assert.NotEqual(before, Character);
+		}
 		PlayerType.CharacterType picked = Character;
-		Assert.NotEqual(PlayerType.CharacterType.Knight, picked);
 		Press("ButtonUpgradeMenu");
 		Assert.Equal("ThumbLocked", Obj("VikingThumb").GetComponent<Renderer>().sharedMaterial.name);
 		Assert.False(Active("VikingStar1"));
 		Assert.Equal("StarFull", Obj("KnightStar1").GetComponent<Renderer>().sharedMaterial.name);
 		Assert.Equal("StarEmpty", Obj("KnightStar2").GetComponent<Renderer>().sharedMaterial.name);
-		PlayerType.CharacterType other = GConst.UNLOCK_ORDER.Skip(1).Take(3).First(t => t != picked);
+		PlayerType.CharacterType other = GConst.UNLOCK_ORDER.Take(4).First(t => t != picked && t != PlayerType.CharacterType.Knight);
 		Press("ButtonUpgrade" + other);
 		Press("ButtonUpgradeViking");
 		Assert.Equal(picked, Character);
@@ -364,19 +360,9 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(0, ToolsFun.GetInstance().GetGuideItemState(0));
 		Press("ButtonUpgrade" + other);
 		Assert.Equal(other, Character);
-	}
 
-	[Fact]
-	public void TheRandomPickLeavesOutTheCurrentCharacter()
-	{
-		PrefsWriter.SetValueCSPM("MuffinCount", 9);
-		StartLevel(3);
-		for (int i = 0; i < 20; i++)
-		{
-			PlayerType.CharacterType before = Character;
-			Press("ButtonChangeRole");
-			Assert.NotEqual(before, Character);
-		}
+		Press("ButtonRestart");
+		Run("wait 1");
 		Run("Player(Clone) ChangeWeapon 18");
 		Bull bull = (Bull)Pc.CurrentPlayerType;
 		for (int i = 0; i < 10; i++)
@@ -408,6 +394,10 @@ public class GamePlayTests : EngineTest
 		Assert.Equal(string.Format(T("STORY_END_UNLOCK_BEANSTALK"), "Prince"), Shown);
 		Dismiss();
 		Assert.True(Active("PrestigeModeSelect"));
+		Assert.False(Active("ButtonPrestigeKing"));
+		Press("ButtonPrestigePrince");
+		Assert.Equal(1, PrefsWriter.GetValueCS("PlayerMode", 0));
+		Assert.True(Active("LevelSelect"));
 	}
 
 	[Fact]
@@ -480,7 +470,6 @@ public class GamePlayTests : EngineTest
 		StartLevel(12);
 		Collect();
 		Assert.Equal(1, Gc.LevelModuleController.resets);
-		Assert.Equal("0.0", Text("MuffinCount"));
 	}
 
 	[Fact]

@@ -79,12 +79,15 @@ public class MainMenuTests : EngineTest
 	public void DailySignInSavesTheSongBingBuffAndTheDay()
 	{
 		LoadMenu();
+		Assert.True(Active("SignLayer"));
 		Run("SignLayer AddPoint");
 		Assert.False(Active("SignLayer"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SongBingBuff", 0));
 		Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("SignDay", 0));
 		Assert.Equal(DateTime.Now.Month, PlayerPrefs.GetInt("SignMonth", 0));
 		Assert.NotEqual(string.Empty, PlayerPrefs.GetString("songBingBuff", string.Empty));
+		LoadMenu();
+		Assert.False(Active("SignLayer"));
 	}
 
 	[Fact]

@@ -219,6 +219,17 @@ public class ShopTests : EngineTest
 	}
 
 	[Fact]
+	public void TypedPaymentAnswersAreRefused()
+	{
+		OpenShop();
+		Run("ShopLayer buyPoint 2");
+		Assert.StartsWith("payCallBack is refused", Run("ShopLayer payCallBack Success"));
+		Run("ShopLayer purchasePointSuccess 3");
+		Run("MainMenuView ShowTransactionStatusAndroid 1000");
+		Assert.Equal(0, Points);
+	}
+
+	[Fact]
 	public void SongBingGiftIsBoughtOnce()
 	{
 		OpenShop();
