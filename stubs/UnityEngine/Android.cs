@@ -6,7 +6,7 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal Type type;
 		internal object instance;
@@ -31,10 +31,6 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) => Invoke(instance, methodName, args);
 
 		public T CallStatic<T>(string methodName, params object[] args) => Result<T>(Invoke(null, methodName, args));
-
-		public void Dispose()
-		{
-		}
 
 		private object Invoke(object target, string methodName, object[] args)
 		{

@@ -6,17 +6,12 @@ namespace UnityEngine
 {
 	public enum AudioDataLoadState
 	{
-		Unloaded,
-		Loading,
-		Loaded,
-		Failed
+		Loaded
 	}
 
 	public enum AudioRolloffMode
 	{
-		Logarithmic,
-		Linear,
-		Custom
+		Linear
 	}
 
 	public sealed class AudioClip : Object

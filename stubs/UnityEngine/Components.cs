@@ -22,15 +22,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => go.GetComponent<T>();
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
-
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -49,8 +41,6 @@ namespace UnityEngine
 					EngineLoop.Sync((MonoBehaviour)this);
 			}
 		}
-
-		public bool isActiveAndEnabled => m_enabled && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -112,12 +102,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this)
-				routine.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
@@ -159,8 +143,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -182,9 +164,7 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float time;
-		public float speed = 1f;
 	}
 
 	public class Animation : Behaviour
@@ -199,14 +179,12 @@ namespace UnityEngine
 			{
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
-					states[name] = s = new AnimationState { name = name };
+					states[name] = s = new AnimationState();
 				return s;
 			}
 		}
 
 		public bool isPlaying => playing;
-
-		public bool IsPlaying(string name) => playing && current == name;
 
 		public bool Play() => Play(current);
 
@@ -216,29 +194,21 @@ namespace UnityEngine
 			playing = true;
 			return true;
 		}
-
-		public void Stop() => playing = false;
 	}
 
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture;
-
 		internal Sprite()
 		{
 		}
@@ -254,14 +224,12 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public Color color = Color.white;
 
 		public Material(string name) => this.name = name;
 
 		public Material(Material source)
 		{
 			this.name = source.name;
-			color = source.color;
 			foreach (KeyValuePair<string, Texture> pair in source.textures)
 				textures[pair.Key] = pair.Value;
 		}

@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly string name;
-		internal readonly IEnumerator root;
 		internal bool done;
 		private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		private object wait;
@@ -30,7 +29,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			this.owner = owner;
-			root = routine;
 			this.name = name;
 			stack.Push(routine);
 		}

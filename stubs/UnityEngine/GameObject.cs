@@ -13,10 +13,6 @@ namespace UnityEngine
 		private bool m_active;
 		private readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object", true)
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
 		}
@@ -95,12 +91,6 @@ namespace UnityEngine
 					list.Add(t);
 			}
 			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)

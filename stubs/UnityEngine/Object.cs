@@ -52,8 +52,6 @@ namespace UnityEngine
 			t.gameObject.dontDestroy = true;
 		}
 
-		public static Object Instantiate(Object original) => Clone(original, false, Vector3.zero, Quaternion.identity);
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
 
 		public static T Instantiate<T>(T original) where T : Object

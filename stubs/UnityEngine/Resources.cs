@@ -11,11 +11,6 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
-		}
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('/', Path.DirectorySeparatorChar));
@@ -49,12 +44,9 @@ namespace UnityEngine
 				return asset;
 			byte[] bytes = File.ReadAllBytes(file);
 			if (kind == typeof(Sprite))
-				asset = new Sprite { texture = (Texture2D)Asset(file, typeof(Texture2D)) };
+				asset = new Sprite();
 			else if (kind == typeof(Texture2D))
-			{
-				bool png = bytes.Length >= 24;
-				asset = new Texture2D(png ? BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)) : 0, png ? BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20)) : 0);
-			}
+				asset = new Texture2D(0, 0);
 			else if (kind == typeof(AudioClip))
 				asset = new AudioClip { length = WavLength(bytes) };
 			else
