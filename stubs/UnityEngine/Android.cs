@@ -9,6 +9,7 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		internal Type type;
+
 		internal object instance;
 
 		internal AndroidJavaObject()
@@ -21,16 +22,27 @@ namespace UnityEngine
 			{
 				Type t = asm.GetType(className);
 				if (t != null)
+				{
 					return t;
+				}
 			}
 			throw new Exception("java.lang.ClassNotFoundException: " + className);
 		}
 
-		public T Call<T>(string methodName, params object[] args) => Result<T>(Invoke(instance, methodName, args));
+		public T Call<T>(string methodName, params object[] args)
+		{
+			return Result<T>(Invoke(instance, methodName, args));
+		}
 
-		public void Call(string methodName, params object[] args) => Invoke(instance, methodName, args);
+		public void Call(string methodName, params object[] args)
+		{
+			Invoke(instance, methodName, args);
+		}
 
-		public T CallStatic<T>(string methodName, params object[] args) => Result<T>(Invoke(null, methodName, args));
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			return Result<T>(Invoke(null, methodName, args));
+		}
 
 		private object Invoke(object target, string methodName, object[] args)
 		{
@@ -40,7 +52,9 @@ namespace UnityEngine
 			{
 				ParameterInfo[] ps = m.GetParameters();
 				if (m.Name != methodName || ps.Length != args.Length)
+				{
 					continue;
+				}
 				object[] values = new object[args.Length];
 				for (int i = 0; i < args.Length; i++)
 				{
@@ -64,24 +78,35 @@ namespace UnityEngine
 			args = args ?? new object[0];
 			object[] plain = new object[args.Length];
 			for (int i = 0; i < args.Length; i++)
+			{
 				plain[i] = args[i] is AndroidJavaObject ? ((AndroidJavaObject)args[i]).instance : args[i];
+			}
 			return plain;
 		}
 
 		private static T Result<T>(object result)
 		{
 			if (result == null)
+			{
 				return default(T);
+			}
 			if (result is T)
+			{
 				return (T)result;
+			}
 			if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
+			{
 				return (T)(object)new AndroidJavaObject { type = result.GetType(), instance = result };
+			}
 			return (T)Convert.ChangeType(result, typeof(T), CultureInfo.InvariantCulture);
 		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) => type = FindClass(className);
+		public AndroidJavaClass(string className)
+		{
+			type = FindClass(className);
+		}
 	}
 }

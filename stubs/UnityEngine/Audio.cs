@@ -18,28 +18,45 @@ namespace UnityEngine
 	{
 		public float length { get; internal set; }
 
-		public AudioDataLoadState loadState => AudioDataLoadState.Loaded;
+		public AudioDataLoadState loadState
+		{
+			get { return AudioDataLoadState.Loaded; }
+		}
 
 		internal AudioClip()
 		{
 		}
 
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name, length = lengthSamples / (float)frequency };
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = lengthSamples / (float)frequency };
+		}
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
+
 		public bool loop;
+
 		public float volume = 1f;
+
 		public float pitch = 1f;
+
 		public float time;
+
 		public bool bypassEffects;
+
 		public float maxDistance = 500f;
+
 		public AudioRolloffMode rolloffMode;
+
 		private bool playing;
+
 		private double playStart;
+
 		private float playOffset;
+
 		private readonly List<double> shots = new List<double>();
 
 		public bool isPlaying
@@ -49,11 +66,17 @@ namespace UnityEngine
 				double now = Time.now;
 				shots.RemoveAll(end => now + EngineLoop.Eps >= end);
 				if (shots.Count > 0)
+				{
 					return true;
+				}
 				if (!playing || this.clip == null)
+				{
 					return false;
+				}
 				if (loop || pitch == 0f)
+				{
 					return true;
+				}
 				double span = pitch > 0f ? (this.clip.length - playOffset) / pitch : playOffset / -pitch;
 				return now + EngineLoop.Eps < playStart + span;
 			}
@@ -62,7 +85,9 @@ namespace UnityEngine
 		public void Play()
 		{
 			if (this.clip == null)
+			{
 				return;
+			}
 			playing = true;
 			playStart = Time.now;
 			playOffset = time;
@@ -77,7 +102,9 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip != null)
+			{
 				shots.Add(Time.now + clip.length / Math.Abs(pitch));
+			}
 		}
 	}
 }

@@ -10,9 +10,15 @@ namespace UnityEngine
 	{
 		internal GameObject go;
 
-		public GameObject gameObject => go;
+		public GameObject gameObject
+		{
+			get { return go; }
+		}
 
-		public Transform transform => go.transform;
+		public Transform transform
+		{
+			get { return go.transform; }
+		}
 
 		public override string name
 		{
@@ -20,9 +26,15 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public T GetComponent<T>() => go.GetComponent<T>();
+		public T GetComponent<T>()
+		{
+			return go.GetComponent<T>();
+		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return go.GetComponentsInChildren<T>(includeInactive);
+		}
 	}
 
 	public class Behaviour : Component
@@ -35,10 +47,14 @@ namespace UnityEngine
 			set
 			{
 				if (m_enabled == value)
+				{
 					return;
+				}
 				m_enabled = value;
 				if (this is MonoBehaviour)
+				{
 					EngineLoop.Sync((MonoBehaviour)this);
+				}
 			}
 		}
 	}
@@ -46,15 +62,27 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken;
+
 		internal bool enabledSent;
+
 		internal bool started;
+
 		internal readonly List<Coroutine> routines = new List<Coroutine>();
 
-		public static void print(object message) => Debug.Log(message);
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Begin(routine, null);
+		}
 
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -80,7 +108,9 @@ namespace UnityEngine
 		private Coroutine Begin(IEnumerator routine, string methodName)
 		{
 			if (routine == null)
+			{
 				throw new NullReferenceException("routine is null");
+			}
 			if (!go.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + this.name + "' is inactive!");
@@ -98,21 +128,27 @@ namespace UnityEngine
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (c.name == methodName)
+				{
 					c.Stop();
+				}
 			}
 		}
 
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
+			{
 				c.Stop();
+			}
 		}
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+
 		private Material m_shared;
+
 		private Material m_own;
 
 		public Material material
@@ -170,7 +206,9 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
 		private string current = "";
+
 		private bool playing;
 
 		public AnimationState this[string name]
@@ -179,14 +217,22 @@ namespace UnityEngine
 			{
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
+				{
 					states[name] = s = new AnimationState();
+				}
 				return s;
 			}
 		}
 
-		public bool isPlaying => playing;
+		public bool isPlaying
+		{
+			get { return playing; }
+		}
 
-		public bool Play() => Play(current);
+		public bool Play()
+		{
+			return Play(current);
+		}
 
 		public bool Play(string animation)
 		{
@@ -218,20 +264,28 @@ namespace UnityEngine
 	{
 		public string text;
 
-		public TextAsset(string text) => this.text = text;
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
 	}
 
 	public class Material : Object
 	{
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-		public Material(string name) => this.name = name;
+		public Material(string name)
+		{
+			this.name = name;
+		}
 
 		public Material(Material source)
 		{
 			this.name = source.name;
 			foreach (KeyValuePair<string, Texture> pair in source.textures)
+			{
 				textures[pair.Key] = pair.Value;
+			}
 		}
 
 		public Texture mainTexture
@@ -246,6 +300,9 @@ namespace UnityEngine
 			return textures.TryGetValue(name, out t) ? t : null;
 		}
 
-		public void SetTexture(string name, Texture value) => textures[name] = value;
+		public void SetTexture(string name, Texture value)
+		{
+			textures[name] = value;
+		}
 	}
 }

@@ -13,17 +13,26 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 
-		public WaitForSeconds(float seconds) => this.seconds = seconds;
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
+
 		internal readonly string name;
+
 		internal bool done;
+
 		private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+
 		private object wait;
+
 		private int frame;
+
 		private double resumeAt;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
@@ -36,9 +45,13 @@ namespace UnityEngine
 		internal bool Due()
 		{
 			if (frame >= Time.frameCount)
+			{
 				return false;
+			}
 			if (wait is Coroutine)
+			{
 				return ((Coroutine)wait).done;
+			}
 			return !(wait is WaitForSeconds) || Time.now + EngineLoop.Eps >= resumeAt;
 		}
 
@@ -59,7 +72,9 @@ namespace UnityEngine
 					return;
 				}
 				if (done)
+				{
 					return;
+				}
 				if (!more)
 				{
 					stack.Pop();
@@ -79,7 +94,9 @@ namespace UnityEngine
 				wait = y;
 				frame = Time.frameCount;
 				if (y is WaitForSeconds)
+				{
 					resumeAt = Time.now + ((WaitForSeconds)y).seconds;
+				}
 				return;
 			}
 		}
@@ -97,7 +114,9 @@ namespace UnityEngine
 			foreach (Coroutine w in EngineLoop.coroutines.ToArray())
 			{
 				if (w.wait == this && !w.done)
+				{
 					w.Advance();
+				}
 			}
 		}
 	}

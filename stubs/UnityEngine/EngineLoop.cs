@@ -7,24 +7,41 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	/// <summary>The host's handle on the engine: scenes, frames, prefabs, native messages and the prefs file.</summary>
+	/// <summary>
+	/// The host's handle on the engine: scenes, frames, prefabs, native messages and the prefs file.
+	/// </summary>
 	public static class EngineLoop
 	{
 		public const float FrameTime = 1 / 30f;
+
 		internal const double Eps = 1e-4;
+
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+
 		internal static string pendingScene;
+
 		internal static bool building;
+
 		private static readonly List<GameObject> prefabs = new List<GameObject>();
+
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+
 		private static readonly List<string[]> messages = new List<string[]>();
+
 		private static readonly List<Object> destroyQueue = new List<Object>();
+
 		private static readonly List<KeyValuePair<Object, double>> delayed = new List<KeyValuePair<Object, double>>();
-		private static readonly Dictionary<(Type, string), List<MethodInfo>> methods = new Dictionary<(Type, string), List<MethodInfo>>();
+
+		private static readonly Dictionary<Type, Dictionary<string, List<MethodInfo>>> methods = new Dictionary<Type, Dictionary<string, List<MethodInfo>>>();
+
 		private static string prefsFile;
 
-		public static IEnumerable<GameObject> SceneObjects => objects.ToArray();
+		public static IEnumerable<GameObject> SceneObjects
+		{
+			get { return objects.ToArray(); }
+		}
 
 		public static string PrefsFile
 		{
@@ -36,9 +53,15 @@ namespace UnityEngine
 			}
 		}
 
-		public static IEnumerable<KeyValuePair<string, object>> SavedPrefs => new SortedDictionary<string, object>(PlayerPrefs.data, StringComparer.Ordinal);
+		public static IEnumerable<KeyValuePair<string, object>> SavedPrefs
+		{
+			get { return new SortedDictionary<string, object>(PlayerPrefs.data, StringComparer.Ordinal); }
+		}
 
-		public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
+		public static void RegisterScene(string name, Action builder)
+		{
+			scenes[name] = builder;
+		}
 
 		public static void LoadScene(string name)
 		{
@@ -51,7 +74,9 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (!go.destroyed && go.transform.parentT == null && !go.dontDestroy)
+				{
 					DestroyNow(go);
+				}
 			}
 			Time.levelStart = Time.now;
 			building = true;
@@ -80,9 +105,13 @@ namespace UnityEngine
 			{
 				GameObject target = GameObject.Find(m[0]);
 				if (target == null)
+				{
 					Debug.LogError("UnitySendMessage: no active GameObject named " + m[0] + " for " + m[1]);
+				}
 				else
+				{
 					target.SendMessage(m[1], m[2]);
+				}
 			}
 			Time.frames++;
 			Time.now += FrameTime * Time.timeScale;
@@ -99,16 +128,24 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in list)
 			{
 				if (!b.destroyed && b.enabledSent && b.started)
+				{
 					Send(b, "Update");
+				}
 			}
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done)
+				{
 					continue;
+				}
 				if (!c.owner || !c.owner.gameObject.activeInHierarchy)
+				{
 					c.Stop();
+				}
 				else if (c.Due())
+				{
 					c.Advance();
+				}
 			}
 			foreach (KeyValuePair<Object, double> d in delayed.ToArray())
 			{
@@ -123,7 +160,9 @@ namespace UnityEngine
 				Object[] doomed = destroyQueue.ToArray();
 				destroyQueue.Clear();
 				foreach (Object o in doomed)
+				{
 					DestroyNow(o);
+				}
 			}
 		}
 
@@ -131,7 +170,9 @@ namespace UnityEngine
 		{
 			int frames = (int)Math.Ceiling(seconds / FrameTime - Eps);
 			for (int i = 0; i < frames; i++)
+			{
 				Step();
+			}
 		}
 
 		public static void Reset()
@@ -142,12 +183,16 @@ namespace UnityEngine
 				{
 					go.destroyed = true;
 					foreach (Component c in go.components)
+					{
 						c.destroyed = true;
+					}
 				}
 				list.Clear();
 			}
 			foreach (Coroutine c in coroutines)
+			{
 				c.done = true;
+			}
 			coroutines.Clear();
 			scenes.Clear();
 			messages.Clear();
@@ -184,24 +229,38 @@ namespace UnityEngine
 			}
 		}
 
-		public static void UnitySendMessage(string objectName, string method, string message) => messages.Add(new[] { objectName, method, message });
+		public static void UnitySendMessage(string objectName, string method, string message)
+		{
+			messages.Add(new[] { objectName, method, message });
+		}
 
 		internal static void QueueDestroy(Object obj, float t)
 		{
 			if (obj == null)
+			{
 				return;
+			}
 			if (t > 0f)
+			{
 				delayed.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
+			}
 			else
+			{
 				destroyQueue.Add(obj);
+			}
 		}
 
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj == null || obj.dying || obj is Transform)
+			{
 				return;
+			}
 			List<GameObject> tree = new List<GameObject>();
-			(obj as GameObject)?.Collect(tree, true);
+			if (obj is GameObject)
+			{
+				((GameObject)obj).Collect(tree, true);
+			}
 			List<MonoBehaviour> list = obj is MonoBehaviour ? new List<MonoBehaviour> { (MonoBehaviour)obj } : Behaviours(tree);
 			obj.dying = true;
 			tree.ForEach(g => g.dying = true);
@@ -216,7 +275,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in list)
 			{
 				if (b.awoken)
+				{
 					Send(b, "OnDestroy");
+				}
 				b.StopAllCoroutines();
 			}
 			foreach (GameObject g in tree)
@@ -227,9 +288,13 @@ namespace UnityEngine
 			}
 			obj.destroyed = true;
 			if (obj is Component)
+			{
 				((Component)obj).go.components.Remove((Component)obj);
+			}
 			else if (obj is GameObject && ((GameObject)obj).transform.parentT != null)
+			{
 				((GameObject)obj).transform.parentT.children.Remove(((GameObject)obj).transform);
+			}
 		}
 
 		private static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> gos)
@@ -240,7 +305,9 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 				{
 					if (c is MonoBehaviour)
+					{
 						list.Add((MonoBehaviour)c);
+					}
 				}
 			}
 			return list;
@@ -256,11 +323,17 @@ namespace UnityEngine
 		internal static void Sync(MonoBehaviour b)
 		{
 			if (b.destroyed || b.dying)
+			{
 				return;
+			}
 			if (!b.gameObject.activeInHierarchy)
+			{
 				b.StopAllCoroutines();
+			}
 			if (building || b.gameObject.prefab)
+			{
 				return;
+			}
 			if (!b.awoken && b.gameObject.activeInHierarchy)
 			{
 				b.awoken = true;
@@ -278,14 +351,18 @@ namespace UnityEngine
 		{
 			MethodInfo m = Pick(b.GetType(), message, false, null);
 			if (m != null && m.GetParameters().Length == 0)
+			{
 				Call(b, m, null);
+			}
 		}
 
 		internal static bool Deliver(MonoBehaviour b, string method, object value)
 		{
 			MethodInfo m = Pick(b.GetType(), method, value != null, null);
 			if (m == null)
+			{
 				return false;
+			}
 			try
 			{
 				Call(b, m, Args(m, value));
@@ -303,7 +380,9 @@ namespace UnityEngine
 			{
 				IEnumerator routine = m.Invoke(b, args) as IEnumerator;
 				if (routine != null)
+				{
 					b.StartCoroutine(routine);
+				}
 			}
 			catch (Exception e)
 			{
@@ -314,14 +393,22 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			if (e is TargetInvocationException && e.InnerException != null)
+			{
 				e = e.InnerException;
+			}
 			Debug.LogError(e.ToString());
 		}
 
 		internal static MethodInfo Pick(Type type, string name, bool withValue, Type returns)
 		{
+			Dictionary<string, List<MethodInfo>> byName;
+			if (!methods.TryGetValue(type, out byName))
+			{
+				byName = new Dictionary<string, List<MethodInfo>>();
+				methods[type] = byName;
+			}
 			List<MethodInfo> list;
-			if (!methods.TryGetValue((type, name), out list))
+			if (!byName.TryGetValue(name, out list))
 			{
 				list = new List<MethodInfo>();
 				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -329,18 +416,24 @@ namespace UnityEngine
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+						{
 							list.Add(m);
+						}
 					}
 				}
-				methods[(type, name)] = list;
+				byName[name] = list;
 			}
 			MethodInfo fallback = null;
 			foreach (MethodInfo m in list)
 			{
 				if (returns != null && !returns.IsAssignableFrom(m.ReturnType))
+				{
 					continue;
+				}
 				if ((m.GetParameters().Length == 1) == withValue)
+				{
 					return m;
+				}
 				fallback = fallback ?? m;
 			}
 			return fallback;
@@ -355,13 +448,21 @@ namespace UnityEngine
 		private static object Convert(object value, Type type)
 		{
 			if (value == null)
+			{
 				return type.IsValueType ? Activator.CreateInstance(type) : null;
+			}
 			if (type.IsInstanceOfType(value))
+			{
 				return value;
+			}
 			if (type.IsEnum)
+			{
 				return value is string ? Enum.Parse(type, (string)value, true) : Enum.ToObject(type, value);
+			}
 			if (value is string && type == typeof(GameObject))
+			{
 				return GameObject.Find((string)value);
+			}
 			if (value is string && typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject go = GameObject.Find((string)value);
@@ -374,23 +475,44 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double now;
+
 		internal static double realtime;
+
 		internal static double levelStart;
+
 		internal static int frames;
 
 		public static float timeScale { get; set; } = 1f;
 
-		public static float time => (float)now;
+		public static float time
+		{
+			get { return (float)now; }
+		}
 
-		public static float deltaTime => EngineLoop.FrameTime * timeScale;
+		public static float deltaTime
+		{
+			get { return EngineLoop.FrameTime * timeScale; }
+		}
 
-		public static float unscaledDeltaTime => EngineLoop.FrameTime;
+		public static float unscaledDeltaTime
+		{
+			get { return EngineLoop.FrameTime; }
+		}
 
-		public static float timeSinceLevelLoad => (float)(now - levelStart);
+		public static float timeSinceLevelLoad
+		{
+			get { return (float)(now - levelStart); }
+		}
 
-		public static float realtimeSinceStartup => (float)realtime;
+		public static float realtimeSinceStartup
+		{
+			get { return (float)realtime; }
+		}
 
-		public static int frameCount => frames;
+		public static int frameCount
+		{
+			get { return frames; }
+		}
 	}
 
 	public enum NetworkReachability
@@ -404,20 +526,38 @@ namespace UnityEngine
 	{
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
+		public static void LoadLevel(string name)
+		{
+			SceneManagement.SceneManager.LoadScene(name);
+		}
 
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+		public static void OpenURL(string url)
+		{
+			Debug.Log("OpenURL " + url);
+		}
 
-		public static void Quit() => PlayerPrefs.Save();
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+		}
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message) => Console.Out.WriteLine(message);
+		public static void Log(object message)
+		{
+			Console.Out.WriteLine(message);
+		}
 
-		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
+		public static void LogWarning(object message)
+		{
+			Console.Out.WriteLine("Warning: " + message);
+		}
 
-		public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
+		public static void LogError(object message)
+		{
+			Console.Out.WriteLine("Error: " + message);
+		}
 	}
 }
 
@@ -425,6 +565,9 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		public static void LoadScene(string sceneName) => EngineLoop.pendingScene = sceneName;
+		public static void LoadScene(string sceneName)
+		{
+			EngineLoop.pendingScene = sceneName;
+		}
 	}
 }

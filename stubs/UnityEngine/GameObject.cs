@@ -8,9 +8,13 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
+
 		internal bool dontDestroy;
+
 		internal bool prefab;
+
 		private bool m_active;
+
 		private readonly Transform m_transform;
 
 		public GameObject(string name) : this(name, true)
@@ -25,18 +29,32 @@ namespace UnityEngine
 			EngineLoop.objects.Add(this);
 		}
 
-		public Transform transform => m_transform;
+		public Transform transform
+		{
+			get { return m_transform; }
+		}
 
-		public GameObject gameObject => this;
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
 
-		public bool activeSelf => m_active;
+		public bool activeSelf
+		{
+			get { return m_active; }
+		}
 
-		public bool activeInHierarchy => m_active && !destroyed && !prefab && (m_transform.parentT == null || m_transform.parentT.gameObject.activeInHierarchy);
+		public bool activeInHierarchy
+		{
+			get { return m_active && !destroyed && !prefab && (m_transform.parentT == null || m_transform.parentT.gameObject.activeInHierarchy); }
+		}
 
 		public void SetActive(bool value)
 		{
 			if (m_active == value)
+			{
 				return;
+			}
 			m_active = value;
 			EngineLoop.SyncTree(this);
 		}
@@ -50,7 +68,9 @@ namespace UnityEngine
 		{
 			Component c = AddRaw(componentType);
 			if (c is MonoBehaviour)
+			{
 				EngineLoop.Sync((MonoBehaviour)c);
+			}
 			return c;
 		}
 
@@ -66,8 +86,10 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 			{
-				if (c is T t)
-					return t;
+				if (c is T)
+				{
+					return (T)(object)c;
+				}
 			}
 			return default(T);
 		}
@@ -77,7 +99,9 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				if (type.IsInstanceOfType(c))
+				{
 					return c;
+				}
 			}
 			return null;
 		}
@@ -87,8 +111,10 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			foreach (Component c in components)
 			{
-				if (c is T t)
-					list.Add(t);
+				if (c is T)
+				{
+					list.Add((T)(object)c);
+				}
 			}
 			return list.ToArray();
 		}
@@ -101,7 +127,9 @@ namespace UnityEngine
 				List<GameObject> tree = new List<GameObject>();
 				Collect(tree, includeInactive);
 				foreach (GameObject go in tree)
+				{
 					list.AddRange(go.GetComponents<T>());
+				}
 			}
 			return list.ToArray();
 		}
@@ -109,10 +137,14 @@ namespace UnityEngine
 		internal void Collect(List<GameObject> list, bool includeInactive)
 		{
 			if (!includeInactive && !m_active)
+			{
 				return;
+			}
 			list.Add(this);
 			foreach (Transform t in m_transform.children)
+			{
 				t.gameObject.Collect(list, includeInactive);
+			}
 		}
 
 		public void SendMessage(string methodName, object value = null)
@@ -125,10 +157,14 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				if (c is MonoBehaviour && !c.destroyed)
+				{
 					received |= EngineLoop.Deliver((MonoBehaviour)c, methodName, value);
+				}
 			}
 			if (!received)
+			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
 		}
 
 		public static GameObject Find(string name)
@@ -136,7 +172,9 @@ namespace UnityEngine
 			foreach (GameObject go in EngineLoop.objects)
 			{
 				if (go.name == name && go.activeInHierarchy)
+				{
 					return go;
+				}
 			}
 			return null;
 		}
@@ -145,9 +183,13 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		internal Transform parentT;
+
 		internal readonly List<Transform> children = new List<Transform>();
+
 		public Vector3 localPosition;
+
 		public Quaternion rotation = Quaternion.identity;
+
 		public Vector3 localScale = Vector3.one;
 
 		public Vector3 position
@@ -165,22 +207,39 @@ namespace UnityEngine
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
 			if (parent == this)
+			{
 				return;
+			}
 			Vector3 world = position;
 			if (parentT != null)
+			{
 				parentT.children.Remove(this);
+			}
 			parentT = parent ? parent : null;
 			if (parentT != null)
+			{
 				parentT.children.Add(this);
+			}
 			if (worldPositionStays)
+			{
 				position = world;
+			}
 			EngineLoop.SyncTree(gameObject);
 		}
 
-		public int childCount => children.Count;
+		public int childCount
+		{
+			get { return children.Count; }
+		}
 
-		public Transform GetChild(int index) => children[index];
+		public Transform GetChild(int index)
+		{
+			return children[index];
+		}
 
-		public Transform Find(string name) => children.Find(c => c.gameObject.name == name);
+		public Transform Find(string name)
+		{
+			return children.Find(c => c.gameObject.name == name);
+		}
 	}
 }

@@ -9,7 +9,9 @@ namespace UnityEngine
 	public class Object
 	{
 		private string m_name;
+
 		internal bool destroyed;
+
 		internal bool dying;
 
 		public virtual string name
@@ -18,41 +20,71 @@ namespace UnityEngine
 			set { m_name = value; }
 		}
 
-		public override string ToString() => name + " (" + GetType().Name + ")";
+		public override string ToString()
+		{
+			return name + " (" + GetType().Name + ")";
+		}
 
-		public override bool Equals(object other) => (other == null || other is Object) && this == (Object)other;
+		public override bool Equals(object other)
+		{
+			return (other == null || other is Object) && this == (Object)other;
+		}
 
-		public override int GetHashCode() => base.GetHashCode();
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
 
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = (object)a == null || a.destroyed;
 			bool bNull = (object)b == null || b.destroyed;
 			if (aNull || bNull)
+			{
 				return aNull && bNull;
+			}
 			return (object)a == (object)b;
 		}
 
-		public static bool operator !=(Object a, Object b) => !(a == b);
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
 
-		public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
+		public static implicit operator bool(Object o)
+		{
+			return (object)o != null && !o.destroyed;
+		}
 
-		public static void Destroy(Object obj) => EngineLoop.QueueDestroy(obj, 0f);
+		public static void Destroy(Object obj)
+		{
+			EngineLoop.QueueDestroy(obj, 0f);
+		}
 
-		public static void Destroy(Object obj, float t) => EngineLoop.QueueDestroy(obj, t);
+		public static void Destroy(Object obj, float t)
+		{
+			EngineLoop.QueueDestroy(obj, t);
+		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
 			if (go == null)
+			{
 				return;
+			}
 			Transform t = go.transform;
 			while (t.parentT != null)
+			{
 				t = t.parentT;
+			}
 			t.gameObject.dontDestroy = true;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Clone(original, true, position, rotation);
+		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
@@ -71,13 +103,19 @@ namespace UnityEngine
 			foreach (GameObject go in EngineLoop.objects)
 			{
 				if (!go.activeInHierarchy)
+				{
 					continue;
-				if (go is T g)
-					found.Add(g);
+				}
+				if (go is T)
+				{
+					found.Add((T)(Object)go);
+				}
 				foreach (Component c in go.components)
 				{
-					if (c is T t)
-						found.Add(t);
+					if (c is T)
+					{
+						found.Add((T)(Object)c);
+					}
 				}
 			}
 			return found.ToArray();
@@ -86,7 +124,9 @@ namespace UnityEngine
 		private static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
 			if (original == null)
+			{
 				throw new ArgumentException("The Object you want to instantiate is null.");
+			}
 			GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
 			if ((object)source == null)
 			{
@@ -99,11 +139,15 @@ namespace UnityEngine
 			root.name = source.name + "(Clone)";
 			root.transform.localPosition = place ? position : source.transform.position;
 			if (place)
+			{
 				root.transform.rotation = rotation;
+			}
 			foreach (KeyValuePair<object, object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))
+				{
 					CopyFields((Component)pair.Key, (Component)pair.Value, map);
+				}
 			}
 			EngineLoop.SyncTree(root);
 			return (Object)map[original];
@@ -127,10 +171,14 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (!(c is Transform))
+				{
 					map[c] = go.AddRaw(c.GetType());
+				}
 			}
 			foreach (Transform child in s.children)
+			{
 				CopyTree(child.gameObject, t, map);
+			}
 			return go;
 		}
 
@@ -139,16 +187,22 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
 					f.SetValue(dst, typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : Remap(f.GetValue(src), map));
+				}
 			}
 			if (src is Behaviour)
+			{
 				((Behaviour)dst).m_enabled = ((Behaviour)src).m_enabled;
+			}
 		}
 
 		private static object Remap(object value, Dictionary<object, object> map)
 		{
 			if (value == null)
+			{
 				return null;
+			}
 			if (value is Object)
 			{
 				object copy;
@@ -160,7 +214,9 @@ namespace UnityEngine
 				if (copy.Rank == 1 && !copy.GetType().GetElementType().IsValueType)
 				{
 					for (int i = 0; i < copy.Length; i++)
+					{
 						copy.SetValue(Remap(copy.GetValue(i), map), i);
+					}
 				}
 				return copy;
 			}
@@ -169,7 +225,9 @@ namespace UnityEngine
 			{
 				IList copy = (IList)Activator.CreateInstance(type);
 				foreach (object item in (IList)value)
+				{
 					copy.Add(Remap(item, map));
+				}
 				return copy;
 			}
 			return value;

@@ -29,16 +29,33 @@ namespace UnityEngine
 			return data.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 		}
 
-		public static void SetInt(string key, int value) { data[key] = value; }
-		public static void SetFloat(string key, float value) { data[key] = value; }
-		public static void SetString(string key, string value) { data[key] = value; }
-		public static void DeleteKey(string key) { data.Remove(key); }
+		public static void SetInt(string key, int value)
+		{
+			data[key] = value;
+		}
+
+		public static void SetFloat(string key, float value)
+		{
+			data[key] = value;
+		}
+
+		public static void SetString(string key, string value)
+		{
+			data[key] = value;
+		}
+
+		public static void DeleteKey(string key)
+		{
+			data.Remove(key);
+		}
 
 		public static void Save()
 		{
 			string file = EngineLoop.PrefsFile;
 			if (file == null)
+			{
 				return;
+			}
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in EngineLoop.SavedPrefs)
 			{
@@ -52,24 +69,37 @@ namespace UnityEngine
 		internal static void Load(string file)
 		{
 			if (file == null || !File.Exists(file))
+			{
 				return;
+			}
 			foreach (string line in File.ReadAllLines(file))
 			{
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3)
+				{
 					continue;
+				}
 				string key = Unescape(parts[1]);
 				string text = Unescape(parts[2]);
 				if (parts[0] == "int")
+				{
 					data[key] = int.Parse(text, CultureInfo.InvariantCulture);
+				}
 				else if (parts[0] == "float")
+				{
 					data[key] = float.Parse(text, CultureInfo.InvariantCulture);
+				}
 				else
+				{
 					data[key] = text;
+				}
 			}
 		}
 
-		private static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+		private static string Escape(string s)
+		{
+			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
+		}
 
 		private static string Unescape(string s)
 		{

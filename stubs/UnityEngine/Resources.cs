@@ -17,14 +17,18 @@ namespace UnityEngine
 			string dir = Path.GetDirectoryName(full);
 			string name = Path.GetFileName(full);
 			if (!Directory.Exists(dir))
+			{
 				return null;
+			}
 			foreach (string file in Directory.GetFiles(dir))
 			{
 				if (string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase))
 				{
 					Object asset = Asset(file, systemTypeInstance);
 					if (asset != null)
+					{
 						return asset;
+					}
 				}
 			}
 			return null;
@@ -37,20 +41,32 @@ namespace UnityEngine
 				: ext == ".wav" ? typeof(AudioClip)
 				: ext == ".txt" ? typeof(TextAsset) : null;
 			if (kind == null || !type.IsAssignableFrom(kind))
+			{
 				return null;
+			}
 			string key = kind.Name + ":" + file;
 			Object asset;
 			if (cache.TryGetValue(key, out asset) && asset != null)
+			{
 				return asset;
+			}
 			byte[] bytes = File.ReadAllBytes(file);
 			if (kind == typeof(Sprite))
+			{
 				asset = new Sprite();
+			}
 			else if (kind == typeof(Texture2D))
+			{
 				asset = new Texture2D(0, 0);
+			}
 			else if (kind == typeof(AudioClip))
+			{
 				asset = new AudioClip { length = WavLength(bytes) };
+			}
 			else
+			{
 				asset = new TextAsset(Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'));
+			}
 			asset.name = Path.GetFileNameWithoutExtension(file);
 			cache[key] = asset;
 			return asset;
@@ -75,7 +91,9 @@ namespace UnityEngine
 					break;
 				}
 				if (size < 0)
+				{
 					break;
+				}
 				p += 8 + size + (size & 1);
 			}
 			int perSecond = rate * channels * bits / 8;

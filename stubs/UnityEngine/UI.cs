@@ -10,6 +10,7 @@ namespace UnityEngine.UI
 	public class Image : MonoBehaviour
 	{
 		public Sprite sprite;
+
 		private Sprite m_OverrideSprite;
 
 		public Sprite overrideSprite
