@@ -10,9 +10,15 @@ namespace UnityEngine
 	{
 		internal GameObject go;
 
-		public GameObject gameObject => go;
+		public GameObject gameObject
+		{
+			get { return go; }
+		}
 
-		public Transform transform => go.transform;
+		public Transform transform
+		{
+			get { return go.transform; }
+		}
 
 		public override string name
 		{
@@ -20,17 +26,15 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public T GetComponent<T>() => go.GetComponent<T>();
+		public T GetComponent<T>()
+		{
+			return go.GetComponent<T>();
+		}
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
-
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return go.GetComponentsInChildren<T>(includeInactive);
+		}
 	}
 
 	public class Behaviour : Component
@@ -43,28 +47,42 @@ namespace UnityEngine
 			set
 			{
 				if (m_enabled == value)
+				{
 					return;
+				}
 				m_enabled = value;
 				if (this is MonoBehaviour)
+				{
 					EngineLoop.Sync((MonoBehaviour)this);
+				}
 			}
 		}
-
-		public bool isActiveAndEnabled => m_enabled && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken;
+
 		internal bool enabledSent;
+
 		internal bool started;
+
 		internal readonly List<Coroutine> routines = new List<Coroutine>();
 
-		public static void print(object message) => Debug.Log(message);
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Begin(routine, null);
+		}
 
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -90,7 +108,9 @@ namespace UnityEngine
 		private Coroutine Begin(IEnumerator routine, string methodName)
 		{
 			if (routine == null)
+			{
 				throw new NullReferenceException("routine is null");
+			}
 			if (!go.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + this.name + "' is inactive!");
@@ -108,27 +128,27 @@ namespace UnityEngine
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (c.name == methodName)
+				{
 					c.Stop();
+				}
 			}
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this)
-				routine.Stop();
 		}
 
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
+			{
 				c.Stop();
+			}
 		}
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+
 		private Material m_shared;
+
 		private Material m_own;
 
 		public Material material
@@ -159,8 +179,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -182,15 +200,15 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float time;
-		public float speed = 1f;
 	}
 
 	public class Animation : Behaviour
 	{
 		private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
 		private string current = "";
+
 		private bool playing;
 
 		public AnimationState this[string name]
@@ -199,16 +217,22 @@ namespace UnityEngine
 			{
 				AnimationState s;
 				if (!states.TryGetValue(name, out s))
-					states[name] = s = new AnimationState { name = name };
+				{
+					states[name] = s = new AnimationState();
+				}
 				return s;
 			}
 		}
 
-		public bool isPlaying => playing;
+		public bool isPlaying
+		{
+			get { return playing; }
+		}
 
-		public bool IsPlaying(string name) => playing && current == name;
-
-		public bool Play() => Play(current);
+		public bool Play()
+		{
+			return Play(current);
+		}
 
 		public bool Play(string animation)
 		{
@@ -216,29 +240,21 @@ namespace UnityEngine
 			playing = true;
 			return true;
 		}
-
-		public void Stop() => playing = false;
 	}
 
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture;
-
 		internal Sprite()
 		{
 		}
@@ -248,22 +264,28 @@ namespace UnityEngine
 	{
 		public string text;
 
-		public TextAsset(string text) => this.text = text;
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
 	}
 
 	public class Material : Object
 	{
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public Color color = Color.white;
 
-		public Material(string name) => this.name = name;
+		public Material(string name)
+		{
+			this.name = name;
+		}
 
 		public Material(Material source)
 		{
 			this.name = source.name;
-			color = source.color;
 			foreach (KeyValuePair<string, Texture> pair in source.textures)
+			{
 				textures[pair.Key] = pair.Value;
+			}
 		}
 
 		public Texture mainTexture
@@ -278,6 +300,9 @@ namespace UnityEngine
 			return textures.TryGetValue(name, out t) ? t : null;
 		}
 
-		public void SetTexture(string name, Texture value) => textures[name] = value;
+		public void SetTexture(string name, Texture value)
+		{
+			textures[name] = value;
+		}
 	}
 }
