@@ -17,6 +17,14 @@ public static class GamePlayScene
 		gc.playerSpawnPositions[1].position = new Vector3(2f, 0f, 0f);
 
 		GameObject player = Make("Player", null);
+		Make("Weapon", player.transform).AddComponent<BoxCollider>();
+		for (int i = 0; i <= (int)PlayerType.CharacterType.Bull; i++)
+		{
+			PlayerType.CharacterType type = (PlayerType.CharacterType)i;
+			PlayerType character = (PlayerType)Make(type.ToString(), player.transform, false).AddComponent(type == PlayerType.CharacterType.SnowMan ? typeof(SnowMan) : type == PlayerType.CharacterType.Bull ? typeof(Bull) : typeof(PlayerType));
+			character.PlayerCharacterType = type;
+			character.soundAppear = AudioClip.Create(type + "Appear", 4410, 1, 44100, false);
+		}
 		gc.playerController = player.AddComponent<PlayerController>();
 		EngineLoop.MakePrefab(player);
 

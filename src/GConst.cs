@@ -52,7 +52,7 @@ public static class GConst
 	public static bool AmazonStreamingBox = false;
 
 	/// <summary>
-	/// True until the all-levels pack is bought; this build saves no lock, so it answers false.
+	/// The demo locks are saved values that a bought pack clears; with nothing saved, as in this build, they are off.
 	/// </summary>
 	public static bool DemoModeLevels
 	{

@@ -227,7 +227,7 @@ public class GamePlayController : MonoBehaviour
 	{
 		if (muffins == this.pauseMenuController.characterUpgradeMenus[(int)PlayerType.CharacterType.Bull].muffinsRequiredToUnlock)
 		{
-			this.PrefKeeper.SetCharacterUnlock("CharacterUnlocked" + PlayerType.CharacterType.Bull, true);
+			ToolsFun.GetInstance().SetPlayerUnLock(PlayerType.CharacterType.Bull, true);
 		}
 	}
 

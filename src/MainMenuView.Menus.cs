@@ -289,6 +289,7 @@ public partial class MainMenuView
 	private void OnButtonPrestigeModeClicked(object sender, EventArgs args)
 	{
 		PrefsWriter.SetValueCS("PlayerMode", Array.IndexOf(this.buttonsPrestigeMode, sender));
+		ToolsFun.GetInstance().SaveStartersUnLock();
 		this.groupPrestigeModeSelect.SetActive(false);
 		this.ShowLevelSelectMenu(true);
 	}
@@ -338,5 +339,6 @@ public partial class MainMenuView
 
 	private void TweenKnights()
 	{
+		// this build's menu has no knights to tween
 	}
 }

@@ -6,10 +6,14 @@ namespace com.csharp.message
 {
 	public class MUtils
 	{
-		/// <summary>Each call as "method arg1 arg2 ...".</summary>
+		/// <summary>
+		/// Each call as "method arg1 arg2 ...".
+		/// </summary>
 		public static List<string> Calls = new List<string>();
 
-		/// <summary>What pay and payByThird answer; null answers "Fail". Only a test sets it.</summary>
+		/// <summary>
+		/// What pay and payByThird answer; null answers "Fail". Only a test sets it.
+		/// </summary>
 		public static string PayAnswer;
 
 		public static int LoginState;

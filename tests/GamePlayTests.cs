@@ -397,6 +397,7 @@ public class GamePlayTests : EngineTest
 		Assert.False(Active("ButtonPrestigeKing"));
 		Press("ButtonPrestigePrince");
 		Assert.Equal(1, PrefsWriter.GetValueCS("PlayerMode", 0));
+		Assert.True(PrefsWriter.GetValueCSPM("CharacterUnlockedKnight", false));
 		Assert.True(Active("LevelSelect"));
 	}
 

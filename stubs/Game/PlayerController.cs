@@ -62,18 +62,6 @@ public class PlayerController : MonoBehaviour
 		{
 			this.gameObject.AddComponent<BoxCollider>();
 		}
-		if (this.transform.Find("Weapon") == null)
-		{
-			this.AddChild("Weapon").AddComponent<BoxCollider>();
-			for (int i = 0; i <= (int)PlayerType.CharacterType.Bull; i++)
-			{
-				PlayerType.CharacterType type = (PlayerType.CharacterType)i;
-				GameObject child = this.AddChild(type.ToString());
-				PlayerType character = (PlayerType)child.AddComponent(type == PlayerType.CharacterType.SnowMan ? typeof(SnowMan) : type == PlayerType.CharacterType.Bull ? typeof(Bull) : typeof(PlayerType));
-				character.PlayerCharacterType = type;
-				child.SetActive(false);
-			}
-		}
 		this.characters = new PlayerType[(int)PlayerType.CharacterType.Bull + 1];
 		foreach (PlayerType character in this.GetComponentsInChildren<PlayerType>(true))
 		{
@@ -81,13 +69,6 @@ public class PlayerController : MonoBehaviour
 		}
 		this.unlockedCharacters = new List<PlayerType.CharacterType>();
 		this.transformSound = AudioClip.Create("Transform", 4410, 1, 44100, false);
-	}
-
-	private GameObject AddChild(string childName)
-	{
-		GameObject child = new GameObject(childName);
-		child.transform.SetParent(this.transform, false);
-		return child;
 	}
 
 	private void Start()

@@ -134,6 +134,14 @@ namespace UnityEngine
 			}
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null && routine.owner == this)
+			{
+				routine.Stop();
+			}
+		}
+
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
@@ -250,6 +258,7 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height)
 		{
+			// this stand-in keeps no pixels, so the size is not needed
 		}
 	}
 

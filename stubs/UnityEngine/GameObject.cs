@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine API: GameObject and Transform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
