@@ -71,8 +71,7 @@ public class AudioUtils {
     }
     
     /// <summary>
-    /// Restarts only when the clip changes; with the same clip, Play is called again on the running
-    /// source.
+    /// Restarts only when the clip changes; with the same clip, a running source keeps playing.
     /// </summary>
     static public void PlayLoopingSound(AudioSource audioSource, AudioClip soundClip){
         if(sfxOn){
@@ -81,7 +80,9 @@ public class AudioUtils {
                 audioSource.clip = soundClip;
             }
             audioSource.loop = true;
-            audioSource.Play();
+            if(!audioSource.isPlaying){
+                audioSource.Play();
+            }
         }
     }
     

@@ -106,13 +106,13 @@ public class MusicManager : MonoBehaviour {
                     lastTime = Time.realtimeSinceStartup;
 
                     // Linear blend from the starting volume to the target; with initVolume 1,
-                    // target 0.2 and half the time left, volume is 0.6. The final frame can
-                    // overshoot because timer may end below 0.
+                    // target 0.2 and half the time left, volume is 0.6.
                     audioSource.volume = volumePauseMenuMusic
                             + (initVolume - volumePauseMenuMusic)
                             * timer / fadeTime;
                     yield return null;
                 }
+                audioSource.volume = volumePauseMenuMusic;
             }
             else
             {
@@ -137,6 +137,7 @@ public class MusicManager : MonoBehaviour {
 
                     yield return null;
                 }
+                audioSource.volume = volumeGamePlayMusic;
             }
         }
         else

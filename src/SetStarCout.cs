@@ -51,6 +51,12 @@ public class SetStarCout : MonoBehaviour
 
 	protected void SetStarsLevel(int starsLevel)
 	{
+		if (starsLevel > 0)
+		{
+			this.star1.gameObject.SetActive(true);
+			this.star2.gameObject.SetActive(true);
+			this.star3.gameObject.SetActive(true);
+		}
 		switch (starsLevel)
 		{
 		case 0:
@@ -82,6 +88,7 @@ public class SetStarCout : MonoBehaviour
 
 	private void Start()
 	{
+		this.buttonUpgrade.clicked -= new EventHandler(this.OnButtonUpgradeClicked);
 		this.buttonUpgrade.clicked += new EventHandler(this.OnButtonUpgradeClicked);
 	}
 
@@ -92,6 +99,8 @@ public class SetStarCout : MonoBehaviour
 		if (playerUnLock)
 		{
 			this.characterStatus = SetStarCout.CharacterStatus.Unlocked;
+			this.buttonUpgrade.m_enabled = true;
+			this.buttonUpgrade.clicked -= new EventHandler(this.OnButtonUpgradeClicked);
 			this.buttonUpgrade.clicked += new EventHandler(this.OnButtonUpgradeClicked);
 		}
 		else
@@ -114,6 +123,7 @@ public class SetStarCout : MonoBehaviour
 		}
 		else
 		{
+			this.thumbImageZoomedOut.sharedMaterial = this.characterMaterial;
 			this.SetStarsLevel(this.currentLevel + 1);
 		}
 	}

@@ -836,6 +836,7 @@ public class ShopLayer : MonoBehaviour
 
 	public void Close()
 	{
+		this.m_curTabel = 0;
 		this.SetCurPanelVisible(0, true);
 		this.SetCurPanelVisible(1, false);
 		this.SetCurPanelVisible(2, false);

@@ -981,7 +981,7 @@ public class SinglePlayer : BaseGameMode
         if (gc.ChristmasLevelLoaded)
         {            
             var vp = GetValidMuffinSpawnPosition();
-            yield return new WaitForSeconds(-1.5f);
+            yield return new WaitForSeconds(1.5f);
             StopCoroutine("SantaIsComing");
             //spawn santa to make muffin appear
             StartCoroutine("SantaIsComing", vp);
@@ -1642,6 +1642,7 @@ public class SinglePlayer : BaseGameMode
     {
 		DebugMuffin.Log("OnPlayerControllerSurvivedFire!!");
 		aPlayerController.XForm.position = respawnPosition;
+        aPlayerController.StopCoroutine("GodModeTimer");
         aPlayerController.StartCoroutine("GodModeTimer", 1.0f);
     }
 	#endregion

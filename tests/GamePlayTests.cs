@@ -376,6 +376,15 @@ public class GamePlayTests : EngineTest
 		Collect();
 		Press("ButtonChangeRole");
 		Assert.Equal(PlayerType.CharacterType.Viking, Character);
+		Dismiss();
+		Press("ButtonUpgradeMenu");
+		Assert.Equal("Character", Obj("VikingThumb").GetComponent<Renderer>().sharedMaterial.name);
+		Assert.True(Active("VikingStar1"));
+		Press("ButtonUpgradeKnight");
+		int sounds = EngineLoop.SceneObjects.Count(go => go.name == "Custom One shot audio");
+		Press("ButtonUpgradeViking");
+		Assert.Equal(PlayerType.CharacterType.Viking, Character);
+		Assert.Equal(sounds + 1, EngineLoop.SceneObjects.Count(go => go.name == "Custom One shot audio"));
 	}
 
 	[Fact]
@@ -440,7 +449,7 @@ public class GamePlayTests : EngineTest
 
 		StartLevel(7, play: false);
 		Press("ButtonRestart");
-		Run("wait 0.5");
+		Run("wait 1.6");
 		Assert.True(Active("SantaIsComing"));
 		Assert.DoesNotContain(EngineLoop.SceneObjects, go => go.name.StartsWith("Muffin_") && go.activeInHierarchy);
 		Run("wait 2");
