@@ -114,14 +114,11 @@ public class ShopLayer : MonoBehaviour
 	{
 		if (visible)
 		{
-			Image component = this.m_tabelButtons[i].GetComponent<Image>();
-			component.overrideSprite = this.m_defaultSprite[i];
+			this.m_tabelButtons[i].GetComponent<Image>().overrideSprite = this.m_defaultSprite[i];
 		}
 		else
 		{
-			Image component2 = this.m_tabelButtons[i].GetComponent<Image>();
-			Sprite overrideSprite = Resources.Load(this.m_imageDarkNames[i], typeof(Sprite)) as Sprite;
-			component2.overrideSprite = overrideSprite;
+			this.m_tabelButtons[i].GetComponent<Image>().overrideSprite = Resources.Load(this.m_imageDarkNames[i], typeof(Sprite)) as Sprite;
 		}
 		this.m_panels[i].SetActive(visible);
 		if (i == 0)
@@ -141,7 +138,6 @@ public class ShopLayer : MonoBehaviour
 		}
 		else if (i == 1)
 		{
-			int giftBuyState = ToolsFun.GetInstance().GetGiftBuyState();
 			if (PurchaseAndroid.gIsThirdPay)
 			{
 				this.m_thirdPayObj1.SetActive(false);
@@ -188,7 +184,6 @@ public class ShopLayer : MonoBehaviour
 	{
 		string name = base.gameObject.name;
 		this.m_curPayIndex = index;
-		int index2 = index;
 		PurchaseAndroid.getInstance().purchase(index, name, new callFun(this.purchasePointSuccess), new callFun(this.purchasePointSuccessThird), new callFun(this.purchasePointFailed));
 	}
 
@@ -196,7 +191,6 @@ public class ShopLayer : MonoBehaviour
 	{
 		string name = base.gameObject.name;
 		this.m_curPayIndex = index;
-		int index2 = index;
 		PurchaseAndroid.getInstance().purchaseThird(index, name, new callFun(this.purchasePointSuccessThird), new callFun(this.purchasePointFailed));
 	}
 
@@ -204,7 +198,7 @@ public class ShopLayer : MonoBehaviour
 	{
 		this.showResult(true);
 		Debug.Log("purchasePointSuccess cur index = " + this.m_curPayIndex);
-		int[] array = new int[]
+		int[] points = new int[]
 		{
 			1,
 			6,
@@ -213,9 +207,9 @@ public class ShopLayer : MonoBehaviour
 			30,
 			50
 		};
-		int num = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
-		num += array[this.m_curPayIndex];
-		PrefsWriter.SetValueCS<int>("L.U.P.", num);
+		int pointCount = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
+		pointCount += points[this.m_curPayIndex];
+		PrefsWriter.SetValueCS<int>("L.U.P.", pointCount);
         PurchaseAndroid.getInstance().PayEvent(this.m_curPayIndex);
 	}
 
@@ -223,7 +217,7 @@ public class ShopLayer : MonoBehaviour
 	{
 		this.showResult(true);
 		Debug.Log("purchasePointSuccess cur index = " + this.m_curPayIndex);
-		int[] array = new int[]
+		int[] points = new int[]
 		{
 			1,
 			6,
@@ -232,17 +226,17 @@ public class ShopLayer : MonoBehaviour
 			30,
 			50
 		};
-		int num = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
+		int pointCount = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
 		int firstPay = ToolsFun.GetInstance().GetFirstPay(this.m_curPayIndex);
-		int num2 = 1;
+		int multiple = 1;
 		if (firstPay == 0)
 		{
-			num2 = 2;
+			multiple = 2;
 		}
-		num += array[this.m_curPayIndex] * num2;
-		PrefsWriter.SetValueCS<int>("L.U.P.", num);
+		pointCount += points[this.m_curPayIndex] * multiple;
+		PrefsWriter.SetValueCS<int>("L.U.P.", pointCount);
         PurchaseAndroid.getInstance().PayEvent(this.m_curPayIndex);
-		int[] array2 = new int[]
+		int[] prices = new int[]
 		{
 			1,
 			6,
@@ -252,7 +246,7 @@ public class ShopLayer : MonoBehaviour
 			30
 		};
 		int thirdMoney = ToolsFun.GetInstance().GetThirdMoney();
-		thirdMoney += array2[this.m_curPayIndex];
+		thirdMoney += prices[this.m_curPayIndex];
 		ToolsFun.GetInstance().SetThirdMoney(thirdMoney);
 		ToolsFun.GetInstance().SavePlayerData();
 		this.m_objectsTips[this.m_curPayIndex].SetActive(false);
@@ -283,26 +277,25 @@ public class ShopLayer : MonoBehaviour
 		if (index > 2)
 		{
 			int pointCount = ToolsFun.GetInstance().GetPointCount();
-			int[] array = new int[]
+			int[] prices = new int[]
 			{
 				1,
 				1,
 				2
 			};
-			if (pointCount >= array[index - 3])
+			if (pointCount >= prices[index - 3])
 			{
-				pointCount -= array[index - 3];
+				pointCount -= prices[index - 3];
 				ToolsFun.GetInstance().SetPointCount(pointCount);
-				int num = 0;
-				int[] array2 = new int[]
+				int[] itemIndexes = new int[]
 				{
 					1,
 					2,
 					0
 				};
-				num = ToolsFun.GetInstance().GetItemCount(array2[index - 3]);
-				num++;
-				ToolsFun.GetInstance().SetItemCount(array2[index - 3], num);
+				int itemCount = ToolsFun.GetInstance().GetItemCount(itemIndexes[index - 3]);
+				itemCount++;
+				ToolsFun.GetInstance().SetItemCount(itemIndexes[index - 3], itemCount);
 				ToolsFun.GetInstance().SavePlayerData();
                 PurchaseAndroid.getInstance().PayEvent(9 + index - 3);
 			}
@@ -323,36 +316,33 @@ public class ShopLayer : MonoBehaviour
 	public void purchaseItemSuccessSB(string index)
 	{
 		this.showResult(true);
-		int[] array = new int[]
+		int[] prices = new int[]
 		{
 			1,
 			1,
 			2
 		};
 		int thirdMoney = ToolsFun.GetInstance().GetThirdMoney();
-		thirdMoney += array[this.m_curPayIndex];
+		thirdMoney += prices[this.m_curPayIndex];
 		ToolsFun.GetInstance().SetThirdMoney(thirdMoney);
 		ToolsFun.GetInstance().SavePlayerData();
 		int firstPay = ToolsFun.GetInstance().GetFirstPay(this.m_curPayIndex + 6);
-		int num = 1;
+		int itemCount = 1;
 		if (firstPay == 0)
 		{
-			num = 2;
+			itemCount = 2;
 		}
 		if (this.m_curPayIndex == 0)
 		{
-			int num2 = ToolsFun.GetInstance().GetItemCount(1) + num;
-			ToolsFun.GetInstance().SetItemCount(1, num2);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + itemCount);
 		}
 		else if (this.m_curPayIndex == 1)
 		{
-			int num3 = ToolsFun.GetInstance().GetItemCount(2) + num;
-			ToolsFun.GetInstance().SetItemCount(2, num3);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + itemCount);
 		}
 		else
 		{
-			int num4 = ToolsFun.GetInstance().GetItemCount(0) + num;
-			ToolsFun.GetInstance().SetItemCount(0, num4);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + itemCount);
 		}
 		ToolsFun.GetInstance().SetFirstPay(this.m_curPayIndex + 6, 1);
 		this.SetObjectTips(this.m_curPayIndex + 6, false);
@@ -375,18 +365,15 @@ public class ShopLayer : MonoBehaviour
 		PurchaseAndroid.getInstance().PayEvent(this.m_curPayIndex + 6);
 		if (this.m_curPayIndex == 0)
 		{
-			int num = ToolsFun.GetInstance().GetItemCount(1) + 1;
-			ToolsFun.GetInstance().SetItemCount(1, num);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + 1);
 		}
 		else if (this.m_curPayIndex == 1)
 		{
-			int num2 = ToolsFun.GetInstance().GetItemCount(2) + 1;
-			ToolsFun.GetInstance().SetItemCount(2, num2);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + 1);
 		}
 		else if (this.m_curPayIndex == 2)
 		{
-			int num3 = ToolsFun.GetInstance().GetItemCount(0) + 1;
-			ToolsFun.GetInstance().SetItemCount(0, num3);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + 1);
 		}
 		ToolsFun.GetInstance().SavePlayerData();
 	}
@@ -455,7 +442,6 @@ public class ShopLayer : MonoBehaviour
 			this.m_hadBuy0.gameObject.SetActive(true);
 			this.m_price0.gameObject.SetActive(false);
 		}
-		int buyState2 = ToolsFun.GetInstance().GetBuyState(2, 1);
 	}
 
 	public void purchaseLibaoSuccessSB(string index)
@@ -470,43 +456,40 @@ public class ShopLayer : MonoBehaviour
 		}
 		else if (this.m_curPayIndex == 1)
 		{
-			int num = ToolsFun.GetInstance().GetLevelUpCount();
+			int levelUpCount = ToolsFun.GetInstance().GetLevelUpCount();
 			int firstPay = ToolsFun.GetInstance().GetFirstPay(this.m_curPayIndex + 9);
 			if (firstPay == 0)
 			{
-				num += 2;
+				levelUpCount += 2;
 			}
 			else
 			{
-				num++;
+				levelUpCount++;
 			}
-			ToolsFun.GetInstance().SetLevelUpCount(num);
+			ToolsFun.GetInstance().SetLevelUpCount(levelUpCount);
 		}
 		else if (this.m_curPayIndex == 2)
 		{
-			int firstPay2 = ToolsFun.GetInstance().GetFirstPay(this.m_curPayIndex + 9);
-			int num2 = 3;
-			if (firstPay2 == 0)
+			int firstPay = ToolsFun.GetInstance().GetFirstPay(this.m_curPayIndex + 9);
+			int itemCount = 3;
+			if (firstPay == 0)
 			{
-				num2 = 6;
+				itemCount = 6;
 			}
 			ToolsFun.GetInstance().SetBuyState(2, 1);
 			this.updateLibaoText();
-			int num3 = ToolsFun.GetInstance().GetItemCount(0) + num2;
-			ToolsFun.GetInstance().SetItemCount(0, num3);
-			int num4 = ToolsFun.GetInstance().GetItemCount(1) + num2;
-			ToolsFun.GetInstance().SetItemCount(1, num4);
-			int num5 = ToolsFun.GetInstance().GetItemCount(2) + num2;
-			ToolsFun.GetInstance().SetItemCount(2, num5);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + itemCount);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + itemCount);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + itemCount);
 		}
-		int[] array = new int[]
+		int[] prices = new int[]
 		{
 			6,
 			6,
 			6
 		};
 		int thirdMoney = ToolsFun.GetInstance().GetThirdMoney();
-		thirdMoney += array[this.m_curPayIndex];
+		thirdMoney += prices[this.m_curPayIndex];
 		ToolsFun.GetInstance().SetThirdMoney(thirdMoney);
 		ToolsFun.GetInstance().SavePlayerData();
 		if (this.m_curPayIndex != 0)
@@ -552,23 +535,20 @@ public class ShopLayer : MonoBehaviour
 		}
 		else if (this.m_curPayIndex == 1)
 		{
-			int num = ToolsFun.GetInstance().GetLevelUpCount();
-			num++;
-			ToolsFun.GetInstance().SetLevelUpCount(num);
+			int levelUpCount = ToolsFun.GetInstance().GetLevelUpCount();
+			levelUpCount++;
+			ToolsFun.GetInstance().SetLevelUpCount(levelUpCount);
 		}
 		else if (this.m_curPayIndex == 2)
 		{
-			int num2 = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
-			num2 += 2;
-			PrefsWriter.SetValueCS<int>("L.U.P.", num2);
+			int pointCount = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
+			pointCount += 2;
+			PrefsWriter.SetValueCS<int>("L.U.P.", pointCount);
 			ToolsFun.GetInstance().SetBuyState(2, 1);
 			this.updateLibaoText();
-			int num3 = ToolsFun.GetInstance().GetItemCount(0) + 1;
-			ToolsFun.GetInstance().SetItemCount(0, num3);
-			int num4 = ToolsFun.GetInstance().GetItemCount(1) + 1;
-			ToolsFun.GetInstance().SetItemCount(1, num4);
-			int num5 = ToolsFun.GetInstance().GetItemCount(2) + 1;
-			ToolsFun.GetInstance().SetItemCount(2, num5);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + 1);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + 1);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + 1);
 		}
 	}
 
@@ -579,29 +559,29 @@ public class ShopLayer : MonoBehaviour
 
 	public void leftTouch()
 	{
-		int num = this.m_curTabel - 1;
-		if (num < 0)
+		int tabel = this.m_curTabel - 1;
+		if (tabel < 0)
 		{
-			num = 2;
+			tabel = 2;
 		}
-		num %= 3;
-		this.TabelButtonClick(num);
+		tabel %= 3;
+		this.TabelButtonClick(tabel);
 	}
 
 	public void rightTouch()
 	{
-		int num = this.m_curTabel + 1;
-		num %= 3;
-		this.TabelButtonClick(num);
+		int tabel = this.m_curTabel + 1;
+		tabel %= 3;
+		this.TabelButtonClick(tabel);
 	}
 
 	public void quitShop()
 	{
 		base.gameObject.SetActive(false);
-		AudioSource component = base.gameObject.GetComponent<AudioSource>();
-		if (component)
+		AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+		if (audioSource)
 		{
-			component.Play();
+			audioSource.Play();
 		}
 	}
 
@@ -684,35 +664,29 @@ public class ShopLayer : MonoBehaviour
 		{
 			index = 0;
 		}
-		int[] array = new int[]
+		int[] points = new int[]
 		{
 			10,
 			12,
 			30
 		};
-		int num = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
-		num += array[index];
-		PrefsWriter.SetValueCS<int>("L.U.P.", num);
+		int pointCount = PrefsWriter.GetValueCS<int>("L.U.P.", 0);
+		pointCount += points[index];
+		PrefsWriter.SetValueCS<int>("L.U.P.", pointCount);
 		ToolsFun.GetInstance().SetButtonGetState(index, 1);
 		this.m_getButton[index].SetActive(false);
 		this.m_hadGetButton[index].SetActive(true);
 		if (index == 1)
 		{
-			int num2 = ToolsFun.GetInstance().GetItemCount(0) + 1;
-			ToolsFun.GetInstance().SetItemCount(0, num2);
-			int num3 = ToolsFun.GetInstance().GetItemCount(1) + 1;
-			ToolsFun.GetInstance().SetItemCount(1, num3);
-			int num4 = ToolsFun.GetInstance().GetItemCount(2) + 1;
-			ToolsFun.GetInstance().SetItemCount(2, num4);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + 1);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + 1);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + 1);
 		}
 		else if (index == 2)
 		{
-			int num5 = ToolsFun.GetInstance().GetItemCount(0) + 3;
-			ToolsFun.GetInstance().SetItemCount(0, num5);
-			int num6 = ToolsFun.GetInstance().GetItemCount(1) + 3;
-			ToolsFun.GetInstance().SetItemCount(1, num6);
-			int num7 = ToolsFun.GetInstance().GetItemCount(2) + 3;
-			ToolsFun.GetInstance().SetItemCount(2, num7);
+			ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + 3);
+			ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + 3);
+			ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + 3);
 		}
 		ToolsFun.GetInstance().SavePlayerData();
 	}
@@ -728,9 +702,9 @@ public class ShopLayer : MonoBehaviour
 	public void purchaseSBGiftSuccess(string index)
 	{
 		this.showResult(true);
-		int num = ToolsFun.GetInstance().GetSongBing();
-		num += 10;
-		ToolsFun.GetInstance().SetSongBing(num);
+		int songBing = ToolsFun.GetInstance().GetSongBing();
+		songBing += 10;
+		ToolsFun.GetInstance().SetSongBing(songBing);
 		ToolsFun.GetInstance().SetGiftBuyState(1);
 		ToolsFun.GetInstance().SavePlayerData();
 		this.SetGiftBuyButtonState();
@@ -820,15 +794,12 @@ public class ShopLayer : MonoBehaviour
 	public void GetBYPoint()
 	{
 		ToolsFun.GetInstance().SetBYPointGetState(0);
-		int num = ToolsFun.GetInstance().GetPointCount();
-		num += 60;
-		ToolsFun.GetInstance().SetPointCount(num);
-		num = ToolsFun.GetInstance().GetItemCount(0) + 3;
-		ToolsFun.GetInstance().SetItemCount(0, num);
-		num = ToolsFun.GetInstance().GetItemCount(1) + 3;
-		ToolsFun.GetInstance().SetItemCount(1, num);
-		num = ToolsFun.GetInstance().GetItemCount(2) + 3;
-		ToolsFun.GetInstance().SetItemCount(2, num);
+		int pointCount = ToolsFun.GetInstance().GetPointCount();
+		pointCount += 60;
+		ToolsFun.GetInstance().SetPointCount(pointCount);
+		ToolsFun.GetInstance().SetItemCount(0, ToolsFun.GetInstance().GetItemCount(0) + 3);
+		ToolsFun.GetInstance().SetItemCount(1, ToolsFun.GetInstance().GetItemCount(1) + 3);
+		ToolsFun.GetInstance().SetItemCount(2, ToolsFun.GetInstance().GetItemCount(2) + 3);
 		ToolsFun.GetInstance().SavePlayerData();
 		this.SetBYButtonState();
 		this.Close();
