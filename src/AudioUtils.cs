@@ -35,7 +35,7 @@ public class AudioUtils {
             audioSource.Play();
             // Throws NullReferenceException if soundClip is null, after the GameObject has already
             // been created.
-            Object.Destroy(gameObject, soundClip.length * 1);
+            Object.Destroy(gameObject, soundClip.length);
         }
     }
 

@@ -20,8 +20,8 @@ public class CharacterThumb : MonoBehaviour
 			this.thumbColored.GetComponent<Renderer>().enabled = false;
 			this.thumbSketch.GetComponent<Renderer>().enabled = true;
 			// The true argument requests the sketch texture, false the colored one.
-			Texture texture2 = ResourceLoader.LoadCharacterTexture(this.characterType, true);
-			this.thumbSketch.GetComponent<Renderer>().material.SetTexture("_MainTex", texture2);
+			Texture texture = ResourceLoader.LoadCharacterTexture(this.characterType, true);
+			this.thumbSketch.GetComponent<Renderer>().material.SetTexture("_MainTex", texture);
 		}
 	}
 

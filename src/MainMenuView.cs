@@ -469,7 +469,6 @@ public partial class MainMenuView : MonoBehaviour, OuyaSDK.IGetProductsListener,
 	private void OnButtonBuyPoints15Pressed(object sender, EventArgs ea)
 	
 	{
-		string name = this.gameObject.name;
 	
 	}
 

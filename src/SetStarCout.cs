@@ -27,7 +27,7 @@ public class SetStarCout : MonoBehaviour
 
 	public GameObject m_dianmingGuide;
 
-	private SetStarCout.CharacterStatus characterStatus;
+	private CharacterStatus characterStatus;
 
 	public int requiredPlayerLevelToUnlock = 1;
 
@@ -88,26 +88,25 @@ public class SetStarCout : MonoBehaviour
 
 	private void Start()
 	{
-		this.buttonUpgrade.clicked -= new EventHandler(this.OnButtonUpgradeClicked);
-		this.buttonUpgrade.clicked += new EventHandler(this.OnButtonUpgradeClicked);
+		this.buttonUpgrade.clicked -= this.OnButtonUpgradeClicked;
+		this.buttonUpgrade.clicked += this.OnButtonUpgradeClicked;
 	}
 
 	private void OnEnable()
 	{
 		this.currentLevel = GamePlayController.Instance.PrefKeeper.GetValueCSPM<int>(this.playerType.ToString(), 0);
-		bool playerUnLock = ToolsFun.GetInstance().GetPlayerUnLock(this.playerType);
-		if (playerUnLock)
+		if (ToolsFun.GetInstance().GetPlayerUnLock(this.playerType))
 		{
-			this.characterStatus = SetStarCout.CharacterStatus.Unlocked;
+			this.characterStatus = CharacterStatus.Unlocked;
 			this.buttonUpgrade.m_enabled = true;
-			this.buttonUpgrade.clicked -= new EventHandler(this.OnButtonUpgradeClicked);
-			this.buttonUpgrade.clicked += new EventHandler(this.OnButtonUpgradeClicked);
+			this.buttonUpgrade.clicked -= this.OnButtonUpgradeClicked;
+			this.buttonUpgrade.clicked += this.OnButtonUpgradeClicked;
 		}
 		else
 		{
-			this.characterStatus = SetStarCout.CharacterStatus.Locked;
+			this.characterStatus = CharacterStatus.Locked;
 		}
-		if (this.characterStatus == SetStarCout.CharacterStatus.Locked && this.buttonUpgrade != null)
+		if (this.characterStatus == CharacterStatus.Locked && this.buttonUpgrade != null)
 		{
 			this.buttonUpgrade.m_enabled = false;
 		}
@@ -116,7 +115,7 @@ public class SetStarCout : MonoBehaviour
 
 	protected virtual void SetStarsAndMaterial()
 	{
-		if (this.characterStatus == SetStarCout.CharacterStatus.Locked)
+		if (this.characterStatus == CharacterStatus.Locked)
 		{
 			this.thumbImageZoomedOut.sharedMaterial = this.thumbLockedMaterial;
 			this.SetStarsLevel(0);
@@ -130,7 +129,7 @@ public class SetStarCout : MonoBehaviour
 
 	protected void OnButtonUpgradeClicked(object sender, EventArgs args)
 	{
-		if (this.characterStatus == SetStarCout.CharacterStatus.Locked)
+		if (this.characterStatus == CharacterStatus.Locked)
 		{
 			return;
 		}
@@ -142,8 +141,7 @@ public class SetStarCout : MonoBehaviour
 		}
 		else
 		{
-			int guideItemState = ToolsFun.GetInstance().GetGuideItemState(0);
-			if (guideItemState == 1)
+			if (ToolsFun.GetInstance().GetGuideItemState(0) == 1)
 			{
 				return;
 			}

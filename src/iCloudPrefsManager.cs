@@ -77,7 +77,7 @@ class iCloudPrefsManager{
 	public static int GetInt(string key){
 		if(iCloudAvailable){
 		}
-		return (int)PrefsWriter.GetValue<int>(key, 0);
+		return PrefsWriter.GetValue<int>(key, 0);
 	}
 	
 	/// <summary>
@@ -88,7 +88,7 @@ class iCloudPrefsManager{
 	}
 	
 	public static bool GetBool(string key){
-		return (bool)(PrefsWriter.GetValue<bool>(key, false));
+		return PrefsWriter.GetValue<bool>(key, false);
 	}
 	
 	public static void GetICloudValueAndSaveInPrefs(string key)
