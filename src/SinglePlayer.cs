@@ -74,7 +74,7 @@ public class SinglePlayer : BaseGameMode
 	{
 	    // The tutorial counts only on level 2 and on a first-time play. Setting false also hides
 	    // the rope over the pit, if one was stored.
-	    get { return gc.LEVEL_ACTUALLY_LOADED == 2 && prefsKeeper.FirstTimePlay; }
+	    get { return gc.LEVEL_ACTUALLY_LOADED == (int)GConst.Level.Level_Tutorial && prefsKeeper.FirstTimePlay; }
 	    set {
 	        prefsKeeper.SetValueCS("noob at device", value);
 	        if (!value)
@@ -114,7 +114,7 @@ public class SinglePlayer : BaseGameMode
 	{
         gc.popUpSystem.HidePopUpMessage();
 		gc.pauseMenuController.SaveCurrentXpandHighscore();
-		PrefsWriter.SetValue<int>("LevelToLoad", 3);
+		PrefsWriter.SetValue<int>("LevelToLoad", (int)GConst.Level.Level_Forest);
 		gc.pauseMenuController.WritePerksToPrefs();
 	    if (gc.currCamera)
 	    {
@@ -1048,12 +1048,12 @@ public class SinglePlayer : BaseGameMode
 	{
 		if (enemy is EnemyLarge)
 		{
-			(owner.CurrentPlayerType as SnowMan).SpawnLargeIceCube(enemy, WeaponTable.FROST_LENGTH_YETI[(int)owner.characters[17].CharacterLevel], owner);
+			(owner.CurrentPlayerType as SnowMan).SpawnLargeIceCube(enemy, WeaponTable.FROST_LENGTH_YETI[(int)owner.characters[(int)PlayerType.CharacterType.SnowMan].CharacterLevel], owner);
 		}
 		else
 			if (enemy is EnemySmall || enemy is EnemyFlying)
 			{
-				(owner.CurrentPlayerType as SnowMan).SpawnSmallIceCube(enemy, WeaponTable.FROST_LENGTH_YETI[(int)owner.characters[17].CharacterLevel], owner);
+				(owner.CurrentPlayerType as SnowMan).SpawnSmallIceCube(enemy, WeaponTable.FROST_LENGTH_YETI[(int)owner.characters[(int)PlayerType.CharacterType.SnowMan].CharacterLevel], owner);
 			}
 	}
 
@@ -1191,7 +1191,7 @@ public class SinglePlayer : BaseGameMode
         {
             // Reads the tutorial pref directly with a default of true, without the first-time
             // check TutorialMode uses.
-            if (gc.LEVEL_ACTUALLY_LOADED == 2 && prefsKeeper.GetValueCS("noob at device", true) && gc.playerController.Alive)
+            if (gc.LEVEL_ACTUALLY_LOADED == (int)GConst.Level.Level_Tutorial && prefsKeeper.GetValueCS("noob at device", true) && gc.playerController.Alive)
             {
                 CheckAndShowTutorialMessage(2);
             }
@@ -1573,7 +1573,7 @@ public class SinglePlayer : BaseGameMode
                 }
 
                 //New character unlocked
-                if ((int)GConst.UNLOCK_ORDER[i] < 18) //showCards are local and NOT created for the bull, the health perk, ... etc.
+                if (GConst.UNLOCK_ORDER[i] < PlayerType.CharacterType.Bull) //showCards are local and NOT created for the bull, the health perk, ... etc.
                 {
                     Texture normalResource = ResourceLoader.LoadCharacterTexture(GConst.UNLOCK_ORDER[i], false);
                     Texture grayResource = ResourceLoader.LoadCharacterTexture(GConst.UNLOCK_ORDER[i], true);
