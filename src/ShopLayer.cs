@@ -590,13 +590,10 @@ public class ShopLayer : MonoBehaviour
 		this.m_giftLayer.SetActive(true);
 		int thirdMoney = ToolsFun.GetInstance().GetThirdMoney();
 		this.m_thirdPayPrice.text = string.Empty + thirdMoney + this.m_yuanText.text;
-		int buttonGetState = ToolsFun.GetInstance().GetButtonGetState(0);
-		int buttonGetState2 = ToolsFun.GetInstance().GetButtonGetState(1);
-		int buttonGetState3 = ToolsFun.GetInstance().GetButtonGetState(2);
 		if (thirdMoney >= 6)
 		{
 			this.m_getButton[0].SetActive(true);
-			if (buttonGetState == 0)
+			if (ToolsFun.GetInstance().GetButtonGetState(0) == 0)
 			{
 				this.m_getButton[0].SetActive(true);
 				this.m_hadGetButton[0].SetActive(false);
@@ -615,7 +612,7 @@ public class ShopLayer : MonoBehaviour
 		if (thirdMoney >= 12)
 		{
 			this.m_getButton[1].SetActive(true);
-			if (buttonGetState2 == 0)
+			if (ToolsFun.GetInstance().GetButtonGetState(1) == 0)
 			{
 				this.m_getButton[1].SetActive(true);
 				this.m_hadGetButton[1].SetActive(false);
@@ -634,7 +631,7 @@ public class ShopLayer : MonoBehaviour
 		if (thirdMoney >= 30)
 		{
 			this.m_getButton[2].SetActive(true);
-			if (buttonGetState3 == 0)
+			if (ToolsFun.GetInstance().GetButtonGetState(2) == 0)
 			{
 				this.m_getButton[2].SetActive(true);
 				this.m_hadGetButton[2].SetActive(false);
@@ -757,8 +754,8 @@ public class ShopLayer : MonoBehaviour
 			this.m_getBYParentObj.SetActive(false);
 			return;
 		}
-		int bYGetState = ToolsFun.GetInstance().GetBYGetState();
-		if (bYGetState == 1)
+		int byGetState = ToolsFun.GetInstance().GetBYGetState();
+		if (byGetState == 1)
 		{
 			this.m_buyBYObj.SetActive(false);
 			this.m_getBYParentObj.SetActive(true);
@@ -768,8 +765,7 @@ public class ShopLayer : MonoBehaviour
 			this.m_buyBYObj.SetActive(true);
 			this.m_getBYParentObj.SetActive(false);
 		}
-		int bYPointGetState = ToolsFun.GetInstance().GetBYPointGetState();
-		if (bYPointGetState == 1 && bYGetState == 1)
+		if (ToolsFun.GetInstance().GetBYPointGetState() == 1 && byGetState == 1)
 		{
 			this.m_hadGetBYObj.SetActive(false);
 			this.m_showGetUiButton.interactable = true;
