@@ -155,11 +155,11 @@ public class ToolsFun
 	}
 
 	/// <summary>
-	/// The level GamePlay loads next (2 = the tutorial).
+	/// The level GamePlay loads next.
 	/// </summary>
 	public int GetCurLevelIndex()
 	{
-		return PlayerPrefs.GetInt("LevelToLoad", 2);
+		return PlayerPrefs.GetInt("LevelToLoad", (int)GConst.Level.Level_Tutorial);
 	}
 
 	public void SetCurLevel(int level)
